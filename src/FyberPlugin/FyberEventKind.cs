@@ -1,0 +1,10 @@
+namespace FyberPlugin
+{
+	/// <summary>
+	/// Empty enum, so only its default value, zero, exists.
+	/// </summary>
+	public enum FyberEventKind
+	{
+	}
+
+}

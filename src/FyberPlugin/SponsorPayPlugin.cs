@@ -1,0 +1,13 @@
+namespace FyberPlugin
+{
+	/// <summary>
+	/// Empty enum, so only its default value, zero, exists.
+	/// </summary>
+	public enum FyberAdFormat
+	{
+	}
+
+	public enum FyberErrorCode
+	{
+	}
+}

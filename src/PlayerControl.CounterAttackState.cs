@@ -1,0 +1,105 @@
+using CodeStage.AntiCheat.ObscuredTypes;
+using UnityEngine;
+
+/// <summary>
+/// Counter state for the player. It has a prepare phase, then an active counter phase that
+/// ReloadState switches on. It returns to idle when the counter ends.
+/// </summary>
+public class PlayerCounterState2 : PlayerBaseState {
+
+    PlayerControl _parent;
+
+    float _runStateTime;
+
+    float _counterSpeed;
+
+    Vector2 _counterDirection;
+
+    bool counterActive;
+
+    CounterStateData stateData;
+
+    int spawnProjectileIndex;
+    int spawnFXIndex;
+
+    /// <summary>
+    /// canCounterAtk is set in EnterState and must be cleared here, or the player could still
+    /// counter after leaving this state.
+    /// </summary>
+    public override void ExitState() {
+        _parent.canCounterAtk = false;
+        _parent.ghostEffect.StopGhostFx();
+    }
+
+    /// <summary>
+    /// Switches from the prepare pose to the active counter and stops the ghost trail started in
+    /// EnterState.
+    /// </summary>
+    public override void ReloadState(ReloadStateParam reloadData = null) {
+        counterActive = true;
+        _runStateTime = -735f;
+        _parent.animator.Play(AnimationIndex.COUNTER);
+        _parent.ghostEffect.StopGhostFx();
+        _parent.ForceFacingEnemy();
+    }
+
+    public override void CheckNextState() {
+        while (true) {
+            do {
+            } while (!counterActive || _runStateTime <= stateData.counterTime);
+            _parent.ChangeState(_parent.idleState);
+        }
+    }
+
+    /// <summary>
+    /// The spawn indices go back to 0 so each counter replays its projectiles and effects from the
+    /// first entry. The direction is fixed at entry.
+    /// </summary>
+    public override void EnterState() {
+        _parent.canCounterAtk = true;
+        _parent.animator.Play(AnimationIndex.COUNTER_PREPARE);
+        _parent.ghostEffect.RunGhostFx(_parent.currentPowerData.ghostColor);
+        _parent.audioHandle.PlaySound(SoundIndex.response_kakarot);
+
+        counterActive = false;
+        _runStateTime = stateData.prepareTime;
+        spawnProjectileIndex = 0;
+        spawnFXIndex = 0;
+
+        _counterSpeed = stateData.spd;
+        _counterDirection = _parent.GetAtkDirection();
+    }
+
+    void AddPrefabs() {
+        while (true) {
+            int num = stateData.particleFx.Length;
+            int i = 0;
+            continue;
+        }
+    }
+
+    /// <summary>
+    /// _index must be in range for stateData.projectile. The prefab must carry a BaseSkill, which
+    /// is started with the player as its owner.
+    /// </summary>
+    void SpawnProjectile(int _index) {
+        var item = _parent.effectSpam.SpawnPrefab(stateData.projectile[_index].prefab);
+        item.position = _parent.CalculatorSpawnPosition(stateData.projectile[_index].offset);
+        item.right = _parent.GetAtkDirection();
+        item.GetComponent<BaseSkill>().StartSkill(_parent);
+    }
+
+    void SpawnFX(int _index) {
+        var item = _parent.effectSpam.SpawnPrefab(stateData.particleFx[_index].prefab);
+        item.position = _parent.CalculatorSpawnPosition(stateData.particleFx[_index].offset);
+        item.right = _parent.GetAtkDirection();
+    }
+
+    /// <summary>
+    /// Must run before EnterState, which reads prepareTime and spd from stateData.
+    /// </summary>
+    public override void LoadData() {
+        stateData = _parent.currentPowerData.counterStateData;
+        AddPrefabs();
+    }
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Empty enum, so only its default value, zero, exists.
+/// </summary>
+public enum SkillKind
+{
+}
