@@ -1,5 +1,3 @@
-using Banzai;
-using PixelCrushers.DialogueSystem;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
@@ -17,5 +15,9 @@ internal sealed class BoosterCache
 /// Empty enum, so only its default value, zero, exists.
 /// </summary>
 public enum ItemQuality
+{
+}
+
+public class BoosterDialog : MonoBehaviour
 {
 }

@@ -51,6 +51,9 @@ public class HitData {
 	public float moveTime;
 	public bool canCounter;
 	public bool canBreakBlock;
+	public HitType hitType;
+	public HitDirection hitDirection;
+	public SoundIndex hitSound;
 }
 
 [System.Serializable]

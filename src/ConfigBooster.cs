@@ -5,9 +5,11 @@ using System;
 /// Serializable so these timing records can be edited and stored as Unity data.
 /// </summary>
 [System.Serializable]
-public class ChargeTiming
+public class DashStateData
 {
 	public float waitTime;
+
+	public float castTime;
 
 	public float changeTime;
 
@@ -38,7 +40,7 @@ public class AttackHitData
 	public bool canBreakBlock;
 }
 [System.Serializable]
-public class ProjectileEffectTiming
+public class NormalMoveData
 {
 	/// <summary>
 	/// Holds Unity object references, so saved values depend on those assets existing.
@@ -52,7 +54,7 @@ public class ProjectileEffectTiming
 	public float kiCost;
 }
 [System.Serializable]
-public class SoundCue
+public class SoundData
 {
 
 	/// <summary>

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-public partial class PlayerSaveData
+public partial class GameSaveData
 {
     /// <summary>
     /// Properties and Get/Set methods share the same backing fields, so a write through one path is
@@ -562,7 +562,7 @@ public partial class PlayerSaveData
 /// <summary>
 /// Holds a number and a claimed flag that are set independently. They start at 0 and false.
 /// </summary>
-public class ClaimRecord
+public class DailyTaskData
 {
     private int _number;
     private bool _isClaimed;

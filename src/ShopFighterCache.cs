@@ -1,6 +1,3 @@
-using Banzai;
-using Google.Play.Billing;
-using I2.Loc;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;

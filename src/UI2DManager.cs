@@ -2,6 +2,13 @@ using UnityEngine;
 
 public partial class UI2DManager : SingletonMono<UI2DManager>
 {
+	/// <summary>
+	/// Index into UIList.
+	/// </summary>
+	public enum UI2D
+	{
+		MENU
+	}
 
 	public GameObject[] UIList;
 

@@ -1,6 +1,5 @@
 using Facebook.Unity;
 using System.Collections.Generic;
-using Facebook.MiniJSON;
 
 namespace RalraLia.Analytics
 {

@@ -3,9 +3,11 @@
 /// drops its saved value.
 /// </summary>
 [System.Serializable]
-public class AttackSettings
+public class CounterStateData
 {
-	public float Speed;
+	public float spd;
+
+	public float prepareTime;
 
 	public float moveTime;
 

@@ -6,7 +6,7 @@ using UnityEngine.UI;
 /// allow that.
 /// </summary>
 [System.Serializable]
-public class AiBehaviorConfig
+public class ConfigAIRecord
 {
 	public int id;
 

@@ -1,0 +1,81 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+using StandIn;
+using UnityEngine;
+
+/// <summary>
+/// What the screen shows, as text: the battle's fighters and hubs, or the menu's view, notes,
+/// labels, money and the dialogs that opened (which the player then closes).
+/// </summary>
+public static class Report
+{
+    static int logShown;
+
+    public static string Current()
+    {
+        StringBuilder text = new StringBuilder();
+        foreach (string entry in Host.Log.Skip(logShown))
+        {
+            text.AppendLine("log: " + entry);
+        }
+        logShown = Host.Log.Count;
+        InGameManager battle = Object.FindObjectOfType<InGameManager>();
+        if (battle != null && battle.player != null)
+        {
+            Battle(battle, text);
+        }
+        else if (Object.FindObjectOfType<ViewManager>() != null)
+        {
+            Menu(text);
+        }
+        return text.ToString().TrimEnd();
+    }
+
+    static void Battle(InGameManager battle, StringBuilder text)
+    {
+        InGameGUI gui = SingletonMono<InGameGUI>.Instance;
+        Fighter("P1", battle.player, gui.p1Hub, text);
+        Fighter("P2", battle.enemy, gui.p2Hub, text);
+        text.AppendLine(string.Format("camera {0} size {1:F0}", Camera.main.transform.position, Camera.main.orthographicSize));
+        if (gui.pushBtn.activeInHierarchy) text.AppendLine("push button shown");
+        if (gui.winPanel.activeInHierarchy) text.AppendLine("YOU WIN");
+        if (gui.losePanel.activeInHierarchy) text.AppendLine("YOU LOSE");
+    }
+
+    static void Fighter(string side, BaseCharacter fighter, Hub hub, StringBuilder text)
+    {
+        text.AppendLine(string.Format("{0} {1} lv{2} {3} ({4}) HP {5}/{6} KI {7:F1}/{8} at {9} | hub HP {10:F2} trail {11:F2} KI {12}",
+            side, fighter.currentPowerData.fighterName, fighter.powerLevelIndex, fighter.stateID, fighter.animator.state,
+            fighter.HP, fighter.maxHp, fighter.KI, fighter.maxKi, fighter.transform.position,
+            hub.IMG_HP.fillAmount, hub.IMG_DELAYHP.fillAmount, hub.TXT_KI.text));
+    }
+
+    static void Menu(StringBuilder text)
+    {
+        ViewManager views = SingletonMono<ViewManager>.Instance;
+        DataManager data = SingletonMono<DataManager>.Instance;
+        text.AppendLine(string.Format("view {0} | zeni {1} diamonds {2}", views.currentView != null ? views.currentView.name : "none", data.zeni, data.diamond));
+        MenuView menu = views.views.OfType<MenuView>().First();
+        if (menu.gameObject.activeInHierarchy)
+        {
+            List<string> notes = new List<string>();
+            if (menu.OBJ_DAILY_TASK_NOTE.activeSelf) notes.Add("daily task");
+            if (menu.OBJ_DAILY_LOGIN_NOTE.activeSelf) notes.Add("daily login");
+            if (menu.OBJ_CASINO_NOTE.activeSelf) notes.Add("casino");
+            if (menu.OBJ_STARTER_PACK_NOTE.activeSelf && menu.BTN_STARTER_PACK.gameObject.activeSelf) notes.Add("starter pack");
+            if (menu.OBJ_OFFER_WALL_NOTE.activeSelf) notes.Add("offer wall");
+            text.AppendLine("notes: " + string.Join(", ", notes));
+            text.AppendLine(string.Format("version {0} | daily login {1} | casino {2}", menu.LBL_VERSION.text, menu.LBL_DAILY_LOGIN_TIME.text, menu.LBL_CASINO_TIME.text));
+            if (menu.OBJ_DAILY_TASK_PANEL.gameObject.activeSelf) text.AppendLine("daily mission panel open");
+        }
+        DialogManager dialogs = SingletonMono<DialogManager>.Instance;
+        for (int i = 0; i < dialogs.dialogs.Length; i++)
+        {
+            if (!dialogs.dialogs[i].activeSelf) continue;
+            text.AppendLine("dialog " + (DialogIndex)i + (i == (int)DialogIndex.MessageDialog ? ": " + dialogs.messageText.text : ""));
+            dialogs.dialogs[i].SetActive(false);
+        }
+        if (SingletonMono<GlobalGUI>.Instance.cheatMask.activeSelf) text.AppendLine("cheat mask shown");
+    }
+}

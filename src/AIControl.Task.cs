@@ -1,0 +1,4 @@
+public partial class AIControl
+{
+    private TaskIndex currentTask;
+}

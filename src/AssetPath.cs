@@ -1,0 +1,4 @@
+public static class AssetPath
+{
+    public const string ANIMATOR_CONTROLLER_FORMAT = "Animators/{0}";
+}

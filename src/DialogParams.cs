@@ -1,0 +1,6 @@
+/// <summary>
+/// What a dialog is shown with.
+/// </summary>
+public class DialogParams
+{
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Also the AI level: ConfigAIRecord.diffcult holds these values.
+/// </summary>
+public enum GameDifficult
+{
+    EASY,
+    NORMAL,
+    HARD
+}

@@ -1,0 +1,6 @@
+public enum GameMode
+{
+    NORMAL,
+    TRANING,
+    SURVIVAL
+}

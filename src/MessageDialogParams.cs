@@ -1,0 +1,4 @@
+public class MessageDialogParams : DialogParams
+{
+    public string msg;
+}

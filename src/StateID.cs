@@ -1,0 +1,16 @@
+public enum StateID
+{
+    NullStateID,
+    IdleStateID,
+    MoveStateID,
+    AtkComboStateID,
+    DashStateID,
+    BlockStateID,
+    CounterStateID,
+    ChargeEnergyStateID,
+    NormalMoveStateID,
+    UltimateMoveStateID,
+    SuperMoveStateID,
+    HitNormalStateID,
+    HitHardStateID
+}
