@@ -16,21 +16,79 @@ public static class Commands
         string[] words = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
         string verb = words[0].ToLowerInvariant();
         MenuView menu = UnityEngine.Object.FindObjectOfType<MenuView>();
+        DataManager data = SingletonMono<DataManager>.Instance;
         switch (verb)
         {
             case "wait":
                 Host.Step(words.Length > 1 ? int.Parse(words[1]) : 1);
                 return true;
-            case "start": return Click(menu, menu.OnStartGame);
-            case "shop": return Click(menu, menu.OnShop);
-            case "howtoplay": return Click(menu, menu.OnHowToPlay);
-            case "setting": return Click(menu, menu.OnSetting);
-            case "casino": return Click(menu, menu.OnCasino);
-            case "starterpack": return Click(menu, menu.OnStarterPack);
-            case "dailymission": return Click(menu, menu.OnDailyMission);
-            case "dailylogin": return Click(menu, menu.OnDailyLoginReward);
-            case "offerwall": return Click(menu, menu.ShowOfferWall);
-            case "achievement": return Click(menu, menu.OnAdsAchievement);
+            case "start": return Click(menu, m => m.OnStartGame());
+            case "shop": return Click(menu, m => m.OnShop());
+            case "howtoplay": return Click(menu, m => m.OnHowToPlay());
+            case "setting": return Click(menu, m => m.OnSetting());
+            case "casino": return Click(menu, m => m.OnCasino());
+            case "starterpack": return Click(menu, m => m.OnStarterPack());
+            case "dailymission": return Click(menu, m => m.OnDailyMission());
+            case "dailylogin": return Click(menu, m => m.OnDailyLoginReward());
+            case "offerwall": return Click(menu, m => m.ShowOfferWall());
+            case "achievement": return Click(menu, m => m.OnAdsAchievement());
+            case "back":
+                // The other views' back button: to the menu through the loading view.
+                SingletonMono<GlobalGUI>.Instance.loadUIView.StartoadView(() => ViewManager.SwitchView(ViewIndex.MenuView));
+                break;
+            // What the shop, the settings and the reward screens would call, which are not in the game.
+            case "video":
+                if (!AdsFyber.Instance.IsVideoAvaiable())
+                {
+                    Debug.Log("no video loaded");
+                    return true;
+                }
+                AdsFyber.Instance.PlayRewardVideo(result =>
+                {
+                    Debug.Log("video ended: " + result);
+                    data.ViewRewaredAds();
+                });
+                break;
+            case "interstitial":
+                Debug.Log(AdsFyber.Instance.ShowInterstitial() ? "interstitial shown" : "no interstitial loaded");
+                break;
+            case "unlock":
+                data.UnlockNewCharacter((CurrencyType)Enum.Parse(typeof(CurrencyType), words[2], true), int.Parse(words[3]), words[1]);
+                return true;
+            case "zeni":
+            case "diamond":
+                int amount = int.Parse(words[1]);
+                if (verb == "zeni" && amount >= 0) data.AddZeni(amount);
+                else if (verb == "zeni") data.SpendZeni(-amount);
+                else if (amount >= 0) data.AddDiamond(amount);
+                else data.SpendDiamond(-amount);
+                return true;
+            case "mission":
+                data.UpdateDailyMission(int.Parse(words[1]), int.Parse(words[2]));
+                return true;
+            case "claim":
+                data.ClaimedDailyMission(int.Parse(words[1]));
+                return true;
+            case "sound":
+                data.isSoundOn = words[1] == "on";
+                return true;
+            case "music":
+                data.isMusicOn = words[1] == "on";
+                return true;
+            case "newday":
+                // As if the game was last played yesterday; the menu checks it when walked into.
+                data.saveData.lastLogin = data.saveData.lastLogin.AddDays(-1);
+                return true;
+            case "background":
+            case "foreground":
+                Host.ApplicationPause(verb == "background");
+                break;
+            case "cheat":
+                Host.ReportInjection();
+                break;
+            case "pools":
+                Host.LoadScene(words.Length > 1 && words[1] == "recreate" ? PoolDemoScene.Recreate : PoolDemoScene.Creation);
+                break;
             case "escape":
                 Host.SetKey(KeyCode.Escape, true);
                 Host.Step();
@@ -83,9 +141,14 @@ public static class Commands
         return true;
     }
 
-    static bool Click(MenuView menu, Action click)
+    static bool Click(MenuView menu, Action<MenuView> click)
     {
-        click();
+        if (menu == null)
+        {
+            Debug.Log("the menu is not shown");
+            return true;
+        }
+        click(menu);
         Host.Step();
         return true;
     }

@@ -56,18 +56,28 @@ public static class MenuScene
         global.AddComponent<DetectCheat>();
 
         gui.loadBattle = Make.Add<LoadBattle>("LoadBattle", global.transform, false);
-        gui.loadBattle.canv = gui.loadBattle.gameObject.AddComponent<CanvasGroup>();
+        gui.loadBattle.canv = Hide(gui.loadBattle.gameObject.AddComponent<CanvasGroup>());
         gui.loadBattle.progressTx = Make.Text("Progress", gui.loadBattle.transform);
         gui.loadBattle.LoadingImage = Make.Image("Loading", gui.loadBattle.transform);
 
-        gui.loadMainMenu = Make.Add<LoadMainMenu>("LoadMainMenu", global.transform, false);
+        // The main menu's loading screen covers the menu at launch, until GameManager hides it.
+        gui.loadMainMenu = Make.Add<LoadMainMenu>("LoadMainMenu", global.transform);
         gui.loadMainMenu.canv = gui.loadMainMenu.gameObject.AddComponent<CanvasGroup>();
         gui.loadMainMenu.progressTx = Make.Text("Progress", gui.loadMainMenu.transform);
         gui.loadMainMenu.LoadingImage = Make.Image("Loading", gui.loadMainMenu.transform);
 
         gui.loadUIView = Make.Add<LoadUIView>("LoadUIView", global.transform, false);
-        gui.loadUIView.canv = gui.loadUIView.gameObject.AddComponent<CanvasGroup>();
+        gui.loadUIView.canv = Hide(gui.loadUIView.gameObject.AddComponent<CanvasGroup>());
         gui.cheatMask = Make.Object("CheatMask", global.transform, false);
+    }
+
+    /// <summary>
+    /// A loading screen that starts hidden starts transparent, so that it fades in.
+    /// </summary>
+    static CanvasGroup Hide(CanvasGroup group)
+    {
+        group.alpha = 0f;
+        return group;
     }
 
     static MenuView BuildMenuView(Transform parent)

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using PathologicalGames;
 using StandIn;
 using UnityEngine;
 
@@ -29,7 +30,27 @@ public static class Report
         {
             Menu(text);
         }
+        else
+        {
+            foreach (SpawnPool pool in PoolManager.Pools.pools.Values)
+            {
+                text.AppendLine(string.Format("pool {0} (object {1}): {2} spawned", pool.poolName, pool.gameObject.GetHashCode(), pool.Count));
+            }
+        }
+        Loading(text);
         return text.ToString().TrimEnd();
+    }
+
+    /// <summary>
+    /// The loading screens that show, with their opacity and progress text.
+    /// </summary>
+    static void Loading(StringBuilder text)
+    {
+        GlobalGUI gui = Object.FindObjectOfType<GlobalGUI>();
+        if (gui == null) return;
+        if (gui.loadUIView.gameObject.activeSelf) text.AppendLine(string.Format("loading view {0:F2}", gui.loadUIView.canv.alpha));
+        if (gui.loadBattle.gameObject.activeSelf) text.AppendLine(string.Format("battle loading screen {0:F2} {1}", gui.loadBattle.canv.alpha, gui.loadBattle.progressTx.text));
+        if (gui.loadMainMenu.gameObject.activeSelf) text.AppendLine(string.Format("menu loading screen {0:F2} {1}", gui.loadMainMenu.canv.alpha, gui.loadMainMenu.progressTx.text));
     }
 
     static void Battle(InGameManager battle, StringBuilder text)
@@ -69,6 +90,11 @@ public static class Report
             text.AppendLine(string.Format("version {0} | daily login {1} | casino {2}", menu.LBL_VERSION.text, menu.LBL_DAILY_LOGIN_TIME.text, menu.LBL_CASINO_TIME.text));
             if (menu.OBJ_DAILY_TASK_PANEL.gameObject.activeSelf) text.AppendLine("daily mission panel open");
         }
+        text.AppendLine(string.Format("fighters {0} | ads watched {1} | missions {2}", string.Join(", ", data.saveData.unlockCharacter), data.saveData.totalAdsWatched,
+            string.Join(", ", ConfigDataManager.configDailyTask.records.Select(r => data.saveData.dailyTask.TryGetValue(r.id, out DailyTaskData task)
+                ? string.Format("{0}: {1}/{2}{3}", r.id, task.number, r.target, task.isClaimed ? " claimed" : "") : r.id + ": -"))));
+        AudioSource music = SingletonMono<AudioManager>.Instance.GetComponent<AudioSource>();
+        text.AppendLine(string.Format("sound {0}, music {1}{2}", data.isSoundOn ? "on" : "off", data.isMusicOn ? "on" : "off", music.playing ? " | music playing" : ""));
         DialogManager dialogs = SingletonMono<DialogManager>.Instance;
         for (int i = 0; i < dialogs.dialogs.Length; i++)
         {

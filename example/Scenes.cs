@@ -11,6 +11,7 @@ public static class Scenes
     {
         Host.RegisterScene(SceneIndex.Menu, MenuScene.Build);
         Host.RegisterScene(SceneIndex.Battle, BattleScene.Build);
+        PoolDemoScene.Register();
         BattleScene.RegisterAssets();
         Host.LoadScene(SceneIndex.Menu);
         Host.Step();
