@@ -94,7 +94,8 @@ public static class Report
             string.Join(", ", ConfigDataManager.configDailyTask.records.Select(r => data.saveData.dailyTask.TryGetValue(r.id, out DailyTaskData task)
                 ? string.Format("{0}: {1}/{2}{3}", r.id, task.number, r.target, task.isClaimed ? " claimed" : "") : r.id + ": -"))));
         AudioSource music = SingletonMono<AudioManager>.Instance.GetComponent<AudioSource>();
-        text.AppendLine(string.Format("sound {0}, music {1}{2}", data.isSoundOn ? "on" : "off", data.isMusicOn ? "on" : "off", music.playing ? " | music playing" : ""));
+        text.AppendLine(string.Format("sound {0}, music {1}{2} | analytics: {3} activations, {4} events", data.isSoundOn ? "on" : "off", data.isMusicOn ? "on" : "off",
+            music.playing ? " | music playing" : "", Facebook.Unity.FB.activations, Facebook.Unity.FB.events.Count));
         DialogManager dialogs = SingletonMono<DialogManager>.Instance;
         for (int i = 0; i < dialogs.dialogs.Length; i++)
         {
