@@ -37,7 +37,9 @@ public static class Commands
                 Host.SetKey(KeyCode.Escape, false);
                 return true;
             case "battle":
-                Scenes.EnterBattle(words.Length > 1 ? (GameMode)Enum.Parse(typeof(GameMode), words[1], true) : GameMode.NORMAL);
+                // The game spells its training mode TRANING.
+                string mode = words.Length > 1 ? words[1].Replace("training", "traning") : "normal";
+                Scenes.EnterBattle((GameMode)Enum.Parse(typeof(GameMode), mode, true));
                 return true;
             case "menu":
                 Scenes.BackToMenu();

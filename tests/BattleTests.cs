@@ -1,0 +1,296 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using PathologicalGames;
+using StandIn;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// One test per battle job, played through the example's scenes with the rig's input.
+/// </summary>
+public class BattleTests
+{
+    InGameManager battle;
+    PlayerControl player;
+    NpcControl npc;
+
+    void Start(GameMode mode)
+    {
+        battle = TestGame.Battle(mode);
+        player = battle.player;
+        npc = battle.enemy;
+    }
+
+    /// <summary>
+    /// Stands both fighters on the ground at these x; the AI is parked in a state that does
+    /// nothing until a hit or the test moves it.
+    /// </summary>
+    void Place(float playerX, float npcX, bool parkAi = true)
+    {
+        player.transform.position = new Vector3(playerX, battle.CurrentMapInfo.ground, 0f);
+        npc.transform.position = new Vector3(npcX, battle.CurrentMapInfo.ground, 0f);
+        if (parkAi)
+        {
+            npc.ChangeState(new NullState());
+        }
+    }
+
+    static void Tap(string button, int frames = 1)
+    {
+        Host.Tap(button);
+        Host.Step(frames);
+    }
+
+    static bool Until(Func<bool> condition, int limit = 200)
+    {
+        return Scenes.StepUntil(condition, limit);
+    }
+
+    static int Spawned(string prefab, string pool = GameConfig.EFFECT_POOL_NAME)
+    {
+        SpawnPool spawnPool = PoolManager.Pools[pool];
+        return Enumerable.Range(0, spawnPool.Count).Count(i => spawnPool[i].name.StartsWith(prefab));
+    }
+
+    static Transform Instance(string prefab)
+    {
+        SpawnPool spawnPool = PoolManager.Pools[GameConfig.EFFECT_POOL_NAME];
+        return Enumerable.Range(0, spawnPool.Count).Select(i => spawnPool[i]).First(t => t.name.StartsWith(prefab));
+    }
+
+    static AudioSource Sound(BaseCharacter fighter, SoundIndex index)
+    {
+        return fighter.gameObject.components.OfType<AudioSource>().ElementAt((int)index);
+    }
+
+    [Fact]
+    public void J1_BattleStart()
+    {
+        Start(GameMode.NORMAL);
+        InGameGUI gui = SingletonMono<InGameGUI>.Instance;
+        Assert.Equal("Arena(Clone)", battle.CurrentMapInfo.name);
+        Assert.Equal(new[] { "Blaze_0", "Blaze_1" }, player.powerInfos.Select(p => p.name));
+        Assert.Equal(new[] { "Frost_0", "Frost_1" }, npc.powerInfos.Select(p => p.name));
+        Assert.Equal((1000, 50f), (player.HP, player.KI));
+        Assert.Equal((1100, 50f), (npc.HP, npc.KI));
+        Assert.True(player.transform.position.x < npc.transform.position.x);
+        Assert.True(player.isFacingRight && player.facingRoot.localScale.x > 0f);
+        Assert.True(!npc.isFacingRight && npc.facingRoot.localScale.x < 0f);
+        foreach (Hub hub in new[] { gui.p1Hub, gui.p2Hub })
+        {
+            Assert.Equal(1f, hub.IMG_HP.fillAmount);
+            Assert.NotEqual("", hub.TXT_KI.text);
+            Assert.NotNull(hub.IMG_AVATAR.sprite);
+        }
+        Assert.Equal((StateID.IdleStateID, AnimationIndex.IDLE), (player.stateID, player.animator.state));
+        Assert.Equal((StateID.IdleStateID, AnimationIndex.IDLE), (npc.stateID, npc.animator.state));
+        Place(-60f, 40f);
+        Host.Step(10);
+        Assert.Equal(-10f, Camera.main.transform.position.x, 1f);
+        Assert.Equal(130f, Camera.main.orthographicSize, 1f);
+    }
+
+    [Fact]
+    public void J2_PlayerMovement()
+    {
+        Start(GameMode.TRANING);
+        float x = player.transform.position.x;
+        Host.SetAxis(Hidden.AxisX, 1f);
+        Host.Step(2);
+        float firstStep = player.transform.position.x - x;
+        Host.Step(20);
+        Assert.Equal(StateID.MoveStateID, player.stateID);
+        Assert.InRange(firstStep, 0.1f, 0.5f * player.moveHandler.velocity.x * Time.deltaTime);
+        Assert.Equal(player.currentPowerData.moveSpd.x, player.moveHandler.velocity.x, 1f);
+        Assert.Equal(AnimationIndex.MOVE_FORWARD, player.animator.state);
+        Assert.True(Spawned("MoveFx") > 0);
+
+        // Past the foe the fighter turns round, so the same stick now steps back with smoke.
+        player.transform.position = npc.transform.position + new Vector3(50f, 0f, 0f);
+        Host.Step(10);
+        Assert.False(player.isFacingRight);
+        Assert.Equal(AnimationIndex.MOVE_BACK, player.animator.state);
+        Assert.True(Spawned("SmokeFx") > 0);
+        Host.SetAxis(Hidden.AxisX, 0f);
+        Host.Step();
+        Assert.Equal(StateID.IdleStateID, player.stateID);
+    }
+
+    [Fact]
+    public void J3_AttackCombo()
+    {
+        Start(GameMode.NORMAL);
+        Place(0f, 60f);
+        int damage = player.GetHitData(HitDataIndexName.ATK_COMBO).dame;
+        Tap(Hidden.Attack);
+        Assert.True(Until(() => npc.stateID == StateID.HitNormalStateID, 20));
+        Assert.Equal(npc.maxHp - damage, npc.HP);
+        List<string> played = new List<string> { player.animator.state };
+        for (int i = 1; i < 4; i++)
+        {
+            Host.Step(11);
+            Tap(Hidden.Attack);
+            played.Add(player.animator.state);
+        }
+        Assert.Equal(new[] { AnimationIndex.ATK_COMBO_0, AnimationIndex.ATK_COMBO_1, AnimationIndex.ATK_COMBO_2, AnimationIndex.ATK_COMBO_3 }, played);
+        Assert.True(Until(() => player.stateID == StateID.IdleStateID, 40));
+        Assert.Equal(npc.maxHp - 4 * damage, npc.HP);
+        Assert.Equal(50f + 4 * 5f, player.KI);
+    }
+
+    [Fact]
+    public void J4_Block()
+    {
+        Start(GameMode.NORMAL);
+        // The AI, on the move, blocks the player's attack when its roll (10 for seed 2) is under
+        // its counter_atk_rate.
+        Place(0f, 60f, false);
+        npc.ChangeState(npc.moveState);
+        Host.Seed(2);
+        Tap(Hidden.Attack);
+        Assert.Equal(StateID.BlockStateID, npc.stateID);
+        Assert.True(Until(() => Spawned("BlockFx") > 0, 20));
+        Assert.Equal(npc.maxHp, npc.HP);
+
+        Until(() => player.stateID == StateID.IdleStateID);
+        Place(0f, 60f);
+        Host.SetButton(Hidden.BlockHold, true);
+        Host.Step();
+        npc.ChangeState(npc.atkComboState[0]);
+        Host.Step(15);
+        Assert.Equal((StateID.BlockStateID, player.maxHp), (player.stateID, player.HP));
+        npc.ChangeState(npc.superMoveState);
+        Assert.True(Until(() => player.HP < player.maxHp, 30));
+        Assert.Equal(player.maxHp - npc.GetHitData(HitDataIndexName.SUPER_ATK_PUSH).dame, player.HP);
+    }
+
+    [Fact]
+    public void J5_ChargeAndTransform()
+    {
+        Start(GameMode.TRANING);
+        Host.SetButton(Hidden.Charge, true);
+        Host.Step(20);
+        Assert.Equal((StateID.ChargeEnergyStateID, AnimationIndex.CHARGE), (player.stateID, player.animator.state));
+        Assert.True(player.effectSpam.aura.gameObject.activeSelf);
+        Assert.True(Until(() => player.KI == player.maxKi, 100));
+        Host.SetButton(Hidden.Charge, false);
+        Host.Step();
+        Assert.Equal(StateID.IdleStateID, player.stateID);
+
+        Host.SetButton(Hidden.Charge, true);
+        Host.Step();
+        Assert.Same(player.powerInfos[1], player.currentPowerData);
+        Assert.Equal((150f, 50f, 1500), (player.maxKi, player.KI, player.HP));
+        Assert.Equal(AnimationIndex.TRANSFORM, player.animator.state);
+        Assert.True(player.effectSpam.auraTransform.gameObject.activeSelf);
+        Host.SetButton(Hidden.Charge, false);
+        Assert.True(Until(() => player.stateID == StateID.IdleStateID, 100));
+
+        // At the top level a full charge only idles.
+        player.KI = player.maxKi;
+        Host.SetButton(Hidden.Charge, true);
+        Host.Step(5);
+        Assert.Equal((1, 150f, AnimationIndex.IDLE), (player.powerLevelIndex, player.KI, player.animator.state));
+    }
+
+    [Fact]
+    public void J6_KiBlast()
+    {
+        Start(GameMode.NORMAL);
+        Place(0f, 160f);
+        Tap(Hidden.Ki);
+        Assert.Equal(StateID.NormalMoveStateID, player.stateID);
+        Assert.Equal(50f - player.currentPowerData.normalMoveData.kiCost, player.KI);
+        Assert.True(Until(() => Spawned("KiBlast") == 1, 10));
+        Assert.Equal(1, Spawned("KiParticle"));
+        float x = Instance("KiBlast").position.x;
+        Host.Step();
+        Assert.True(Instance("KiBlast").position.x > x);
+        Assert.True(Until(() => npc.HP < npc.maxHp, 30));
+        Assert.Equal(npc.maxHp - player.GetHitData(HitDataIndexName.COUNTER_ATK).dame, npc.HP);
+        Assert.Equal((StateID.HitNormalStateID, AnimationIndex.HIT_NORMAL_0), (npc.stateID, npc.animator.state));
+        Assert.Equal(0, Spawned("KiBlast"));
+    }
+
+    [Fact]
+    public void J7_SuperDashAttack()
+    {
+        Start(GameMode.NORMAL);
+        Place(0f, 100f);
+        Host.SetButton(Hidden.Charge, true);
+        Host.Step();
+        Tap(Hidden.Attack);
+        Host.SetButton(Hidden.Charge, false);
+        Assert.Equal((StateID.SuperMoveStateID, AnimationIndex.SUPER_ATK_DASH), (player.stateID, player.animator.state));
+        float x = player.transform.position.x;
+        Host.Step();
+        Assert.True(player.transform.position.x > x);
+        Assert.True(Until(() => player.animator.state == AnimationIndex.SUPER_ATK, 30));
+        Assert.Equal(npc.maxHp - player.GetHitData(HitDataIndexName.SUPER_ATK_PUSH).dame, npc.HP);
+        Assert.True(Until(() => player.stateID == StateID.IdleStateID, 30));
+    }
+
+    [Fact]
+    public void J8_Ultimate()
+    {
+        Start(GameMode.NORMAL);
+        Place(0f, 300f, false);
+        npc.ChangeState(npc.chargeEnergyState);
+        player.KI = 80f;
+        Host.SetButton(Hidden.Charge, true);
+        Host.Step();
+        Tap(Hidden.Ki);
+        Host.SetButton(Hidden.Charge, false);
+        Assert.Equal((StateID.UltimateMoveStateID, 20f), (player.stateID, player.KI));
+        // Alerted, the charging AI teleports in (its roll, 10 for seed 2, is under its
+        // dash_counter_rate).
+        Host.Seed(2);
+        Host.Step();
+        Assert.Equal(StateID.DashStateID, npc.stateID);
+        Assert.True(Until(() => Spawned("UltimatePrepareFx") == 2 && Spawned("UltimateAuraFx") == 1, 30));
+        Assert.True(Until(() => Spawned("FingerBeam") == 1, 30));
+        Assert.Equal(0, Spawned("UltimatePrepareFx"));
+        FingerBeam beam = Instance("FingerBeam").GetComponent<FingerBeam>();
+        float length = beam.endPoint.position.x - beam.startPoint.position.x;
+        Host.Step(5);
+        Assert.True(beam.endPoint.position.x - beam.startPoint.position.x > length);
+        Assert.True(Until(() => player.stateID == StateID.IdleStateID, 100));
+        Assert.Equal(0, Spawned("FingerBeam") + Spawned("UltimateAuraFx"));
+    }
+
+    [Fact]
+    public void J9_TeleportDash()
+    {
+        Start(GameMode.NORMAL);
+        Place(0f, 100f);
+        Tap(Hidden.Teleport);
+        Assert.Equal(StateID.IdleStateID, player.stateID);
+        npc.KI = 100f;
+        npc.ChangeState(npc.ultimateMoveState);
+        Host.Step();
+        Tap(Hidden.Teleport);
+        Assert.Equal((StateID.DashStateID, 30f), (player.stateID, player.KI));
+        Assert.True(Until(() => player.animator.state == AnimationIndex.DASH_ATK_BACK, 10));
+        Assert.Equal(npc.transform.position + new Vector3(player.moveHandler.dashDistance, 0f, 0f), player.transform.position);
+        Assert.False(player.isFacingRight);
+    }
+
+    [Fact]
+    public void J10_Counter()
+    {
+        Start(GameMode.NORMAL);
+        Place(0f, 60f);
+        Host.SetButton(Hidden.Charge, true);
+        Host.Step();
+        Tap(Hidden.BlockPress);
+        Host.SetButton(Hidden.Charge, false);
+        Assert.Equal((StateID.CounterStateID, AnimationIndex.COUNTER_PREPARE), (player.stateID, player.animator.state));
+        npc.ChangeState(npc.atkComboState[0]);
+        Assert.True(Until(() => npc.stateID == StateID.HitHardStateID, 20));
+        Assert.Equal(npc.maxHp - player.GetHitData(HitDataIndexName.COUNTER).dame, npc.HP);
+        Assert.Equal((player.maxHp, AnimationIndex.COUNTER), (player.HP, player.animator.state));
+        Assert.Equal(1, Spawned("CounterHitFx"));
+        Assert.True(Until(() => Spawned("CounterStrikeFx") == 1 && Spawned("KiBlast") == 1, 10));
+    }
+}
