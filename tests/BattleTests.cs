@@ -23,17 +23,15 @@ public class BattleTests
     }
 
     /// <summary>
-    /// Stands both fighters on the ground at these x; the AI is parked in a state that does
-    /// nothing until a hit or the test moves it.
+    /// Stands both fighters on the ground at these x, and puts the AI, its task dropped, in this
+    /// state: by default one that does nothing until a hit or the test moves it.
     /// </summary>
-    void Place(float playerX, float npcX, bool parkAi = true)
+    void Place(float playerX, float npcX, BasicState npcState = null)
     {
         player.transform.position = new Vector3(playerX, battle.CurrentMapInfo.ground, 0f);
         npc.transform.position = new Vector3(npcX, battle.CurrentMapInfo.ground, 0f);
-        if (parkAi)
-        {
-            npc.ChangeState(new NullState());
-        }
+        npc.aiControl.ForceStopTask();
+        npc.ChangeState(npcState ?? new NullState());
     }
 
     static void Tap(string button, int frames = 1)
@@ -145,8 +143,7 @@ public class BattleTests
         Start(GameMode.NORMAL);
         // The AI, on the move, blocks the player's attack when its roll (10 for seed 2) is under
         // its counter_atk_rate.
-        Place(0f, 60f, false);
-        npc.ChangeState(npc.moveState);
+        Place(0f, 60f, npc.moveState);
         Host.Seed(2);
         Tap(Hidden.Attack);
         Assert.Equal(StateID.BlockStateID, npc.stateID);
@@ -235,8 +232,7 @@ public class BattleTests
     public void J8_Ultimate()
     {
         Start(GameMode.NORMAL);
-        Place(0f, 300f, false);
-        npc.ChangeState(npc.chargeEnergyState);
+        Place(0f, 300f, npc.chargeEnergyState);
         player.KI = 80f;
         Host.SetButton(Hidden.Charge, true);
         Host.Step();
@@ -292,5 +288,147 @@ public class BattleTests
         Assert.Equal((player.maxHp, AnimationIndex.COUNTER), (player.HP, player.animator.state));
         Assert.Equal(1, Spawned("CounterHitFx"));
         Assert.True(Until(() => Spawned("CounterStrikeFx") == 1 && Spawned("KiBlast") == 1, 10));
+    }
+
+    [Fact]
+    public void J11_AiOpponent()
+    {
+        Start(GameMode.TRANING);
+        Place(0f, 60f, npc.idleState);
+        Tap(Hidden.Attack);
+        Host.Step(100);
+        Assert.Equal((StateID.IdleStateID, npc.maxHp), (npc.stateID, npc.HP));
+
+        Start(GameMode.NORMAL);
+        ConfigAIRecord record = ConfigDataManager.configAI.GetRecord((int)GameDifficult.NORMAL);
+        // Rolls 44, 93, 37, 7 for seed 24: no charge, no transform, melee, a combo.
+        Place(0f, 200f, npc.idleState);
+        Host.Seed(24);
+        Assert.True(Until(() => npc.stateID == StateID.AtkComboStateID, 100));
+        Assert.InRange(npc.transform.position.x - player.transform.position.x, record.melee_range - 5f, record.melee_range);
+        Assert.True(Until(() => player.HP < player.maxHp, 20));
+
+        // At the top level and out of melee, rolls 86, 7 for seed 1: no melee, a ki blast.
+        Place(0f, 200f, npc.idleState);
+        npc.PowerUpLevel();
+        npc.KI = 100f;
+        Host.Seed(1);
+        Assert.True(Until(() => npc.stateID == StateID.NormalMoveStateID, 5));
+        Assert.True(Until(() => Spawned("KiBlast") == 1, 20));
+    }
+
+    [Fact]
+    public void J12_DamageKoAndResult()
+    {
+        Start(GameMode.NORMAL);
+        GameManager game = SingletonMono<GameManager>.Instance;
+        game.BoostPower = true;
+        Place(0f, 60f);
+        Tap(Hidden.Attack);
+        Assert.True(Until(() => npc.HP < npc.maxHp, 20));
+        Assert.Equal(npc.maxHp - 26, npc.HP);
+
+        Host.Step(30);
+        npc.HP = 10;
+        Tap(Hidden.Attack);
+        Assert.True(Until(() => npc.isDead, 20));
+        Assert.Equal((StateID.NullStateID, AnimationIndex.DEAD), (npc.stateID, npc.animator.state));
+        Assert.True(npc.isStateLocked);
+        Assert.Equal((StateID.NullStateID, AnimationIndex.WIN), (player.stateID, player.animator.state));
+        Assert.Equal((true, player.HP), (game.isWin, game.currentHP));
+        Host.Step(20);
+        InGameGUI gui = SingletonMono<InGameGUI>.Instance;
+        Assert.True(gui.winPanel.activeSelf && !gui.losePanel.activeSelf);
+        Assert.Equal(player.transform.position.x, Camera.main.transform.position.x, 1f);
+    }
+
+    [Fact]
+    public void J13_CameraAndEffects()
+    {
+        Start(GameMode.TRANING);
+        Transform camera = Camera.main.transform;
+        MapInfo map = battle.CurrentMapInfo;
+        Place(-50f, 50f);
+        Host.Step(10);
+        Assert.Equal((0f, 130f), (camera.position.x, Camera.main.orthographicSize));
+        Place(-300f, 300f);
+        Host.Step(30);
+        Assert.Equal(175f, Camera.main.orthographicSize, 1f);
+        Place(-400f, -200f);
+        Host.Step(30);
+        float halfWidth = Camera.main.orthographicSize * Screen.width / Screen.height;
+        Assert.Equal(map.left - 20f + halfWidth, camera.position.x, 1f);
+
+        Place(0f, 60f);
+        Tap(Hidden.Attack);
+        Assert.True(Until(() => !camera.localPosition.Equals(Vector3.zero), 20));
+        Assert.True(PoolManager.Pools[Hidden.GhostPool].Count > 0);
+        Host.Step(40);
+        Assert.Equal(Vector3.zero, camera.localPosition);
+
+        Material shadow = player.facingRoot.Find(ModelDefine.BACKGROUND).GetComponent<SpriteRenderer>().material;
+        Vector4 cast = shadow.vectors.Values.Single();
+        Place(-200f, 60f);
+        Host.Step();
+        Assert.NotEqual(cast, shadow.vectors.Values.Single());
+
+        Material sky = map.transform.Find("Sky").GetComponent<SpriteRenderer>().material;
+        Material clouds = map.transform.Find("Clouds").GetComponent<SpriteRenderer>().material;
+        float skyOffset = sky.mainTextureOffset.x;
+        float cloudOffset = clouds.offsets.Values.Single().x;
+        Host.Step(10);
+        Assert.True(sky.mainTextureOffset.x > skyOffset);
+        Assert.True(clouds.offsets.Values.Single().x > cloudOffset);
+    }
+
+    [Fact]
+    public void J14_Hubs()
+    {
+        Start(GameMode.NORMAL);
+        InGameGUI gui = SingletonMono<InGameGUI>.Instance;
+        Assert.Same(Resources.Load<Sprite>(string.Format(GameConfig.INGAME_AVATAR_PATH, "Blaze")), gui.p1Hub.IMG_AVATAR.sprite);
+        Assert.Same(Resources.Load<Sprite>(string.Format(GameConfig.INGAME_AVATAR_PATH, "Frost")), gui.p2Hub.IMG_AVATAR.sprite);
+        Place(0f, 100f);
+        // The KI text is written whenever KI changes (a token here, as its format is hidden).
+        string text = gui.p1Hub.TXT_KI.text;
+        gui.p1Hub.TXT_KI.text = "";
+        Tap(Hidden.Ki);
+        Assert.Equal(text, gui.p1Hub.TXT_KI.text);
+
+        // The blast's hit drops the HP bar at once; the trail holds, then drains after it.
+        Assert.True(Until(() => npc.HP < npc.maxHp, 20));
+        Hub hub = gui.p2Hub;
+        Assert.Equal((float)npc.HP / npc.maxHp, hub.IMG_HP.fillAmount);
+        Host.Step(30);
+        Assert.Equal(1f, hub.IMG_DELAYHP.fillAmount);
+        Assert.True(Until(() => hub.IMG_DELAYHP.fillAmount == hub.IMG_HP.fillAmount, 60));
+    }
+
+    [Fact]
+    public void J15_FighterSounds()
+    {
+        Start(GameMode.TRANING);
+        Place(0f, 60f);
+        Tap(Hidden.Attack);
+        Assert.True(Sound(player, SoundIndex.ATK_1).playing);
+        Assert.True(Until(() => player.stateID == StateID.IdleStateID, 40));
+        Tap(Hidden.Ki);
+        Assert.True(Sound(player, SoundIndex.NORMAL_SKILL).playing);
+        Assert.True(Until(() => player.stateID == StateID.IdleStateID, 40));
+        Host.SetButton(Hidden.BlockHold, true);
+        Host.Step();
+        Assert.True(Sound(player, SoundIndex.JUMP).playing);
+        Host.SetButton(Hidden.BlockHold, false);
+        Host.SetButton(Hidden.Charge, true);
+        Host.Step(20);
+        AudioSource loop = Sound(player, SoundIndex.KI_CHARGE_LOOP);
+        Assert.True(loop.playing && loop.loop);
+        Commands.Run("pause");
+        Assert.True(loop.paused && !loop.playing);
+        Commands.Run("resume");
+        Assert.True(loop.playing);
+        Host.SetButton(Hidden.Charge, false);
+        Host.Step(2);
+        Assert.False(loop.playing);
     }
 }

@@ -328,7 +328,18 @@ namespace UnityEngine
             Input.BeginFrame();
             List<Action> calls = nextFrame.ToList();
             nextFrame.Clear();
-            foreach (Action call in calls) call();
+            foreach (Action call in calls)
+            {
+                // A plugin's callback runs as a script message: its exception is logged.
+                try
+                {
+                    call();
+                }
+                catch (Exception e)
+                {
+                    Debug.LogException(e);
+                }
+            }
             List<MonoBehaviour> scripts = behaviours.ToList();
             foreach (MonoBehaviour mb in scripts.Where(Runs).ToList())
             {
