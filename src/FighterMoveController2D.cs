@@ -17,7 +17,7 @@ public class FighterMoveController2D : MonoBehaviour
     public Vector2 velocity;
     public bool hitWall;
     public bool hitSky;
-    private int groundedFrame = -1;
+    private bool isLanded;
     private BasicState atkState;
     private int atkFrame;
     private bool isAtkLanded;
@@ -27,9 +27,18 @@ public class FighterMoveController2D : MonoBehaviour
         get { return transform.position.y <= SingletonMono<InGameManager>.Instance.CurrentMapInfo.ground; }
     }
 
+    /// <summary>
+    /// True once after the move that lands: most states read it right after moving, a hard hit
+    /// before its next move.
+    /// </summary>
     public bool becameGroundedThisFrame
     {
-        get { return groundedFrame == Time.frameCount; }
+        get
+        {
+            bool landed = isLanded;
+            isLanded = false;
+            return landed;
+        }
     }
 
     public void move(Vector2 deltaMovement)
@@ -45,10 +54,7 @@ public class FighterMoveController2D : MonoBehaviour
         transform.position = target;
         // The edges cut the speed, so a fighter pressed against one does not build up speed.
         velocity = Time.deltaTime > 0f ? (Vector2)((target - start) / Time.deltaTime) : Vector2.zero;
-        if (!wasGrounded && isGrounded)
-        {
-            groundedFrame = Time.frameCount;
-        }
+        isLanded = !wasGrounded && isGrounded;
     }
 
     /// <summary>

@@ -7,15 +7,15 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// One test per battle job, played through the example's scenes with the rig's input.
+/// A battle entered through the example's scenes, and the shorthands its tests play it with.
 /// </summary>
-public class BattleTests
+public abstract class BattleTestBase
 {
-    InGameManager battle;
-    PlayerControl player;
-    NpcControl npc;
+    protected InGameManager battle;
+    protected PlayerControl player;
+    protected NpcControl npc;
 
-    void Start(GameMode mode)
+    protected void Start(GameMode mode)
     {
         battle = TestGame.Battle(mode);
         player = battle.player;
@@ -26,7 +26,7 @@ public class BattleTests
     /// Stands both fighters on the ground at these x, and puts the AI, its task dropped, in this
     /// state: by default one that does nothing until a hit or the test moves it.
     /// </summary>
-    void Place(float playerX, float npcX, BasicState npcState = null)
+    protected void Place(float playerX, float npcX, BasicState npcState = null)
     {
         player.transform.position = new Vector3(playerX, battle.CurrentMapInfo.ground, 0f);
         npc.transform.position = new Vector3(npcX, battle.CurrentMapInfo.ground, 0f);
@@ -34,34 +34,40 @@ public class BattleTests
         npc.ChangeState(npcState ?? new NullState());
     }
 
-    static void Tap(string button, int frames = 1)
+    protected static void Tap(string button, int frames = 1)
     {
         Host.Tap(button);
         Host.Step(frames);
     }
 
-    static bool Until(Func<bool> condition, int limit = 200)
+    protected static bool Until(Func<bool> condition, int limit = 200)
     {
         return Scenes.StepUntil(condition, limit);
     }
 
-    static int Spawned(string prefab, string pool = GameConfig.EFFECT_POOL_NAME)
+    protected static int Spawned(string prefab)
     {
-        SpawnPool spawnPool = PoolManager.Pools[pool];
+        SpawnPool spawnPool = PoolManager.Pools[GameConfig.EFFECT_POOL_NAME];
         return Enumerable.Range(0, spawnPool.Count).Count(i => spawnPool[i].name.StartsWith(prefab));
     }
 
-    static Transform Instance(string prefab)
+    protected static Transform Instance(string prefab)
     {
         SpawnPool spawnPool = PoolManager.Pools[GameConfig.EFFECT_POOL_NAME];
         return Enumerable.Range(0, spawnPool.Count).Select(i => spawnPool[i]).First(t => t.name.StartsWith(prefab));
     }
 
-    static AudioSource Sound(BaseCharacter fighter, SoundIndex index)
+    protected static AudioSource Sound(BaseCharacter fighter, SoundIndex index)
     {
         return fighter.gameObject.components.OfType<AudioSource>().ElementAt((int)index);
     }
+}
 
+/// <summary>
+/// One test per battle job, played through the example's scenes with the rig's input.
+/// </summary>
+public class BattleTests : BattleTestBase
+{
     [Fact]
     public void J1_BattleStart()
     {
