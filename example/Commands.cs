@@ -38,7 +38,7 @@ public static class Commands
                 return true;
             case "battle":
                 // The game spells its training mode TRANING.
-                string mode = words.Length > 1 ? words[1].Replace("training", "traning") : "normal";
+                string mode = words.Length > 1 ? words[1].ToLowerInvariant().Replace("training", "traning") : "normal";
                 Scenes.EnterBattle((GameMode)Enum.Parse(typeof(GameMode), mode, true));
                 return true;
             case "menu":

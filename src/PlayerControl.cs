@@ -125,7 +125,7 @@ public class PlayerControl : BaseCharacter
     void OnGetHitNormal(HitData hit, Vector3 position)
     {
         // A blocked hit only restarts the block state and costs no HP.
-        if (currentState.ID == StateID.BlockStateID)
+        if (currentState.ID == StateID.BlockStateID && !hit.canBreakBlock)
         {
             currentState.ReloadState(null);
             return;
@@ -263,7 +263,7 @@ public class PlayerControl : BaseCharacter
     /// <param name="position"></param>
     void OnGetHitHard(HitData hit, Vector3 position)
     {
-        if (currentState.ID == StateID.BlockStateID)
+        if (currentState.ID == StateID.BlockStateID && !hit.canBreakBlock)
         {
             currentState.ReloadState(null);
             return;

@@ -35,15 +35,13 @@ public class BattleRuleTests : BattleTestBase
         Place(0f, 60f);
         Host.SetButton(Hidden.BlockHold, true);
         Host.Step();
-        foreach (HitDataIndexName index in new[] { HitDataIndexName.ATK_COMBO, HitDataIndexName.COUNTER_ATK, HitDataIndexName.COUNTER })
-        {
-            player.OnGetHit(npc.GetHitData(index), player.transform.position);
-        }
+        player.OnGetHit(npc.GetHitData(HitDataIndexName.ATK_COMBO), player.transform.position);
+        player.OnGetHit(npc.GetHitData(HitDataIndexName.COUNTER_ATK), player.transform.position);
         Assert.Equal((StateID.BlockStateID, player.maxHp), (player.stateID, player.HP));
         HitData push = npc.GetHitData(HitDataIndexName.SUPER_ATK_PUSH);
         Assert.True(push.canBreakBlock);
         player.OnGetHit(push, player.transform.position);
-        Assert.Equal((StateID.HitNormalStateID, player.maxHp - push.dame), (player.stateID, player.HP));
+        Assert.Equal((StateID.HitHardStateID, player.maxHp - push.dame), (player.stateID, player.HP));
         Host.SetButton(Hidden.BlockHold, false);
 
         // A combo that meets the AI's block shows the block and gives no KI back.

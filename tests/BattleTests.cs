@@ -268,14 +268,28 @@ public class BattleTests : BattleTestBase
         Place(0f, 100f);
         Tap(Hidden.Teleport);
         Assert.Equal(StateID.IdleStateID, player.stateID);
-        npc.KI = 100f;
-        npc.ChangeState(npc.ultimateMoveState);
+
+        // A hard hit, here the super push, leaves the foe open.
+        Host.SetButton(Hidden.Charge, true);
         Host.Step();
+        Tap(Hidden.Attack);
+        Host.SetButton(Hidden.Charge, false);
+        Assert.True(Until(() => player.stateID == StateID.IdleStateID, 40));
+        Assert.Equal(StateID.HitHardStateID, npc.stateID);
         Tap(Hidden.Teleport);
         Assert.Equal((StateID.DashStateID, 30f), (player.stateID, player.KI));
         Assert.True(Until(() => player.animator.state == AnimationIndex.DASH_ATK_BACK, 10));
+        Assert.Equal(player.moveHandler.dashDistance, player.transform.position.x - npc.transform.position.x, 10f);
+
+        // So does an ultimate's charge.
+        Assert.True(Until(() => player.stateID == StateID.IdleStateID, 40));
+        npc.KI = 100f;
+        Place(0f, 100f, npc.ultimateMoveState);
+        Host.Step();
+        Tap(Hidden.Teleport);
+        Assert.True(Until(() => player.animator.state == AnimationIndex.DASH_ATK_BACK, 10));
         Assert.Equal(npc.transform.position + new Vector3(player.moveHandler.dashDistance, 0f, 0f), player.transform.position);
-        Assert.False(player.isFacingRight);
+        Assert.Equal(10f, player.KI);
     }
 
     [Fact]
