@@ -162,6 +162,7 @@ public class BattleTests : BattleTestBase
         Host.Step();
         npc.ChangeState(npc.atkComboState[0]);
         Host.Step(15);
+        Assert.True(Sound(npc, SoundIndex.HIT_3).playing);
         Assert.Equal((StateID.BlockStateID, player.maxHp), (player.stateID, player.HP));
         npc.ChangeState(npc.superMoveState);
         Assert.True(Until(() => player.HP < player.maxHp, 30));
