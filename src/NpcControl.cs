@@ -155,9 +155,10 @@ public class NpcControl : BaseCharacter
         // reaction restarts without an exit and enter.
         if (currentState.ID == StateID.HitNormalStateID)
         {
-            ReduceHp(hit.dame);
             hitNormalState.hitData = hit;
             hitNormalState.ReloadState(null);
+            // After the reload, so a fatal hit leaves the dead state's pose.
+            ReduceHp(hit.dame);
         }
         else
         {
@@ -287,9 +288,10 @@ public class NpcControl : BaseCharacter
 
         if (currentState.ID == StateID.HitHardStateID)
         {
-            ReduceHp(hit.dame);
             hitHardState.hitData = hit;
             hitHardState.ReloadState(null);
+            // After the reload, so a fatal hit leaves the dead state's pose.
+            ReduceHp(hit.dame);
         }
         else
         {
@@ -596,9 +598,10 @@ public class NpcControl : BaseCharacter
     {
         if (currentState.ID == StateID.HitNormalStateID)
         {
-            ReduceHp(hit.dame);
             hitNormalState.hitData = hit;
             hitNormalState.ReloadState(null);
+            // After the reload, so a fatal hit leaves the dead state's pose.
+            ReduceHp(hit.dame);
         }
         else
         {

@@ -150,9 +150,10 @@ public class PlayerControl : BaseCharacter
         // reaction restarts without an exit and enter.
         if (currentState.ID == StateID.HitNormalStateID)
         {
-            ReduceHp(hit.dame);
             hitNormalState.hitData = hit;
             hitNormalState.ReloadState(null);
+            // After the reload, so a fatal hit leaves the dead state's pose.
+            ReduceHp(hit.dame);
         }
         else
         {
@@ -280,9 +281,10 @@ public class PlayerControl : BaseCharacter
 
         if (currentState.ID == StateID.HitHardStateID)
         {
-            ReduceHp(hit.dame);
             hitHardState.hitData = hit;
             hitHardState.ReloadState(null);
+            // After the reload, so a fatal hit leaves the dead state's pose.
+            ReduceHp(hit.dame);
         }
         else
         {
@@ -548,9 +550,10 @@ public class PlayerControl : BaseCharacter
     {
         if (currentState.ID == StateID.HitNormalStateID)
         {
-            ReduceHp(hit.dame);
             hitNormalState.hitData = hit;
             hitNormalState.ReloadState(null);
+            // After the reload, so a fatal hit leaves the dead state's pose.
+            ReduceHp(hit.dame);
         }
         else
         {

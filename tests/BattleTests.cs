@@ -349,8 +349,9 @@ public class BattleTests : BattleTestBase
         Assert.True(Until(() => npc.HP < npc.maxHp, 20));
         Assert.Equal(npc.maxHp - 26, npc.HP);
 
-        Host.Step(30);
+        // The combo's next hit, landing while the foe still reels, knocks it out.
         npc.HP = 10;
+        Host.Step(11);
         Tap(Hidden.Attack);
         Assert.True(Until(() => npc.isDead, 20));
         Assert.Equal((StateID.NullStateID, AnimationIndex.DEAD), (npc.stateID, npc.animator.state));
