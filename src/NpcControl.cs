@@ -130,7 +130,7 @@ public class NpcControl : BaseCharacter
     void OnGetHitNormal(HitData hit, Vector3 position)
     {
         // A blocked hit only restarts the block state and costs no HP.
-        if (currentState.ID == StateID.BlockStateID)
+        if (currentState.ID == StateID.BlockStateID && !hit.canBreakBlock)
         {
             currentState.ReloadState(null);
             return;
@@ -155,9 +155,10 @@ public class NpcControl : BaseCharacter
         // reaction restarts without an exit and enter.
         if (currentState.ID == StateID.HitNormalStateID)
         {
-            ReduceHp(hit.dame);
             hitNormalState.hitData = hit;
             hitNormalState.ReloadState(null);
+            // After the reload, so a fatal hit leaves the dead state's pose.
+            ReduceHp(hit.dame);
         }
         else
         {
@@ -270,7 +271,7 @@ public class NpcControl : BaseCharacter
     /// <param name="position"></param>
     void OnGetHitHard(HitData hit, Vector3 position)
     {
-        if (currentState.ID == StateID.BlockStateID)
+        if (currentState.ID == StateID.BlockStateID && !hit.canBreakBlock)
         {
             currentState.ReloadState(null);
             return;
@@ -287,9 +288,10 @@ public class NpcControl : BaseCharacter
 
         if (currentState.ID == StateID.HitHardStateID)
         {
-            ReduceHp(hit.dame);
             hitHardState.hitData = hit;
             hitHardState.ReloadState(null);
+            // After the reload, so a fatal hit leaves the dead state's pose.
+            ReduceHp(hit.dame);
         }
         else
         {
@@ -596,9 +598,10 @@ public class NpcControl : BaseCharacter
     {
         if (currentState.ID == StateID.HitNormalStateID)
         {
-            ReduceHp(hit.dame);
             hitNormalState.hitData = hit;
             hitNormalState.ReloadState(null);
+            // After the reload, so a fatal hit leaves the dead state's pose.
+            ReduceHp(hit.dame);
         }
         else
         {
