@@ -130,7 +130,7 @@ public class NpcControl : BaseCharacter
     void OnGetHitNormal(HitData hit, Vector3 position)
     {
         // A blocked hit only restarts the block state and costs no HP.
-        if (currentState.ID == StateID.BlockStateID && !hit.canBreakBlock)
+        if (currentState.ID == StateID.BlockStateID)
         {
             currentState.ReloadState(null);
             return;
@@ -271,7 +271,7 @@ public class NpcControl : BaseCharacter
     /// <param name="position"></param>
     void OnGetHitHard(HitData hit, Vector3 position)
     {
-        if (currentState.ID == StateID.BlockStateID && !hit.canBreakBlock)
+        if (currentState.ID == StateID.BlockStateID)
         {
             currentState.ReloadState(null);
             return;

@@ -125,7 +125,7 @@ public class PlayerControl : BaseCharacter
     void OnGetHitNormal(HitData hit, Vector3 position)
     {
         // A blocked hit only restarts the block state and costs no HP.
-        if (currentState.ID == StateID.BlockStateID && !hit.canBreakBlock)
+        if (currentState.ID == StateID.BlockStateID)
         {
             currentState.ReloadState(null);
             return;
@@ -264,7 +264,7 @@ public class PlayerControl : BaseCharacter
     /// <param name="position"></param>
     void OnGetHitHard(HitData hit, Vector3 position)
     {
-        if (currentState.ID == StateID.BlockStateID && !hit.canBreakBlock)
+        if (currentState.ID == StateID.BlockStateID)
         {
             currentState.ReloadState(null);
             return;

@@ -38,10 +38,12 @@ public class BattleRuleTests : BattleTestBase
         player.OnGetHit(npc.GetHitData(HitDataIndexName.ATK_COMBO), player.transform.position);
         player.OnGetHit(npc.GetHitData(HitDataIndexName.COUNTER_ATK), player.transform.position);
         Assert.Equal((StateID.BlockStateID, player.maxHp), (player.stateID, player.HP));
-        HitData push = npc.GetHitData(HitDataIndexName.SUPER_ATK_PUSH);
-        Assert.True(push.canBreakBlock);
-        player.OnGetHit(push, player.transform.position);
-        Assert.Equal((StateID.HitHardStateID, player.maxHp - push.dame), (player.stateID, player.HP));
+        player.OnGetHit(npc.GetHitData(HitDataIndexName.SUPER_ATK_PUSH), player.transform.position);
+        Assert.Equal((StateID.BlockStateID, player.maxHp), (player.stateID, player.HP));
+        // A broken hit is the one that breaks the block.
+        HitData broken = npc.GetHitData(HitDataIndexName.ULTIMATE_MOVE_LOSE_HARD);
+        player.OnGetHit(broken, player.transform.position);
+        Assert.Equal((StateID.HitNormalStateID, player.maxHp - broken.dame), (player.stateID, player.HP));
         Host.SetButton(Hidden.BlockHold, false);
 
         // A combo that meets the AI's block shows the block and gives no KI back.

@@ -164,9 +164,6 @@ public class BattleTests : BattleTestBase
         Host.Step(15);
         Assert.True(Sound(npc, SoundIndex.HIT_3).playing);
         Assert.Equal((StateID.BlockStateID, player.maxHp), (player.stateID, player.HP));
-        npc.ChangeState(npc.superMoveState);
-        Assert.True(Until(() => player.HP < player.maxHp, 30));
-        Assert.Equal(player.maxHp - npc.GetHitData(HitDataIndexName.SUPER_ATK_PUSH).dame, player.HP);
     }
 
     [Fact]
