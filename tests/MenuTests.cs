@@ -16,7 +16,7 @@ using Xunit;
 public class MenuTests
 {
     [Fact]
-    public void LoadingScreens()
+    public void J16_LoadingScreens()
     {
         TestGame.Launch();
         GlobalGUI gui = SingletonMono<GlobalGUI>.Instance;
@@ -57,7 +57,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void MainMenu()
+    public void J17_MainMenu()
     {
         TestGame.Launch();
         // The menu scene loaded again, as after a battle: the kept managers serve the new menu.
@@ -119,7 +119,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void SaveData()
+    public void J18_SaveData()
     {
         TestGame.Launch();
         DataManager data = Data;
@@ -177,7 +177,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Ads()
+    public void J19_Ads()
     {
         TestGame.Launch();
         AdsFyber ads = AdsFyber.Instance;
@@ -210,7 +210,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void Analytics()
+    public void J20_Analytics()
     {
         TestGame.Launch();
         Assert.True(FB.IsInitialized);
@@ -224,7 +224,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void AntiCheat()
+    public void J21_AntiCheat()
     {
         TestGame.Launch();
         Assert.False(Gui.cheatMask.activeSelf);
@@ -233,7 +233,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void PersistentObjects()
+    public void J22_PersistentObjects()
     {
         TestGame.Launch();
         GameObject root = Named(Hidden.KeptObjectName).Single(), manager = Named("GameManager").Single();
@@ -247,7 +247,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void PoolDemos()
+    public void J23_PoolDemos()
     {
         TestGame.Launch();
         Host.LoadScene(PoolDemoScene.Creation);
@@ -273,7 +273,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void MenuAudio()
+    public void J24_MenuAudio()
     {
         TestGame.Launch();
         List<AudioSource> sources = SingletonMono<AudioManager>.Instance.gameObject.components.OfType<AudioSource>().ToList();
