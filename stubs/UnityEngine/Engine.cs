@@ -20,6 +20,7 @@ namespace UnityEngine
         internal static bool buildingAssets;
         static int deferAwake;
         static readonly List<MonoBehaviour> deferred = new List<MonoBehaviour>();
+        static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
         static AsyncOperation sceneLoad;
         static int sceneToLoad;
         const BindingFlags Members = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
@@ -37,7 +38,13 @@ namespace UnityEngine
         /// <summary>Calls a message such as Update on a script; an exception is logged and the frame goes on.</summary>
         internal static void Send(MonoBehaviour mb, string message, params object[] args)
         {
-            MethodInfo m = FindMethod(mb.GetType(), message, args.Select(a => a.GetType()).ToArray());
+            // Looked up once per script type and message, as every script gets Update each frame.
+            MethodInfo m;
+            if (!messages.TryGetValue((mb.GetType(), message), out m))
+            {
+                m = FindMethod(mb.GetType(), message, args.Select(a => a.GetType()).ToArray());
+                messages[(mb.GetType(), message)] = m;
+            }
             if (m == null) return;
             try
             {
