@@ -21,15 +21,10 @@ public class InGameManager : SingletonMono<InGameManager>
         GameObject map = (GameObject)Instantiate(Resources.Load(string.Format(GameConfig.MAP_PATH, gameManager.mapName)));
         CurrentMapInfo = map.GetComponent<MapInfo>();
         player = SpawnFighter<PlayerControl>(GameConfig.PLAYER_PREFAB_PATH, -startDistance);
-        enemy = SpawnFighter<NpcControl>(GameConfig.NPC_PREFAB_PATH, startDistance);
-        SetOpponents();
         player.InitFighter(LoadPowerInfos(gameManager.playerFighter));
         SingletonMono<InGameGUI>.Instance.p1Hub.SetAvatar(LoadAvatar(gameManager.playerFighter));
-        enemy.InitFighter(LoadPowerInfos(gameManager.GetEnemyFighter()));
-        SingletonMono<InGameGUI>.Instance.p2Hub.SetAvatar(LoadAvatar(gameManager.GetEnemyFighter()));
-        SingletonMono<CameraFxHandle>.Instance.SetP(player._trans, enemy._trans);
+        StartEnemy();
         player.StartFight();
-        enemy.StartFight();
         SingletonMono<GlobalGUI>.Instance.loadBattle.HideLoadBattle();
     }
 
@@ -38,15 +33,9 @@ public class InGameManager : SingletonMono<InGameManager>
     /// </summary>
     public void ShowNewEnemy()
     {
-        GameManager gameManager = SingletonMono<GameManager>.Instance;
-        gameManager.survivalIndex++;
+        SingletonMono<GameManager>.Instance.survivalIndex++;
         Destroy(enemy.gameObject);
-        enemy = SpawnFighter<NpcControl>(GameConfig.NPC_PREFAB_PATH, startDistance);
-        SetOpponents();
-        enemy.InitFighter(LoadPowerInfos(gameManager.GetEnemyFighter()));
-        SingletonMono<InGameGUI>.Instance.p2Hub.SetAvatar(LoadAvatar(gameManager.GetEnemyFighter()));
-        SingletonMono<CameraFxHandle>.Instance.SetP(player._trans, enemy._trans);
-        enemy.StartFight();
+        StartEnemy();
     }
 
     /// <summary>
@@ -71,12 +60,21 @@ public class InGameManager : SingletonMono<InGameManager>
         return fighter.GetComponent<T>();
     }
 
-    private void SetOpponents()
+    /// <summary>
+    /// Brings in the computer's fighter against the player, with the camera on both.
+    /// </summary>
+    private void StartEnemy()
     {
+        string enemyFighter = SingletonMono<GameManager>.Instance.GetEnemyFighter();
+        enemy = SpawnFighter<NpcControl>(GameConfig.NPC_PREFAB_PATH, startDistance);
         player._oppenent = enemy;
         enemy._oppenent = player;
         player.opMask = 1 << enemy.gameObject.layer;
         enemy.opMask = 1 << player.gameObject.layer;
+        enemy.InitFighter(LoadPowerInfos(enemyFighter));
+        SingletonMono<InGameGUI>.Instance.p2Hub.SetAvatar(LoadAvatar(enemyFighter));
+        SingletonMono<CameraFxHandle>.Instance.SetP(player._trans, enemy._trans);
+        enemy.StartFight();
     }
 
     /// <summary>
