@@ -48,12 +48,19 @@ public static class BattleScene
                 fx[name] = Make.Sprite(name, null, 16f, 16f).transform;
                 Host.RegisterAsset("Prefabs/" + name, fx[name].gameObject);
             }
+            foreach (string name in new[] { "HitFx", "CounterHitFx", "KiParticle", "CounterStrikeFx" })
+            {
+                fx[name].gameObject.AddComponent<ParticleSystem>();
+            }
             Host.RegisterAsset("Prefabs/KiBlast", BuildKiBlast());
-            Host.RegisterAsset("Prefabs/FingerBeam", BuildFingerBeam());
+            // Each fighter has its own beam, as the ultimate pools one of each.
+            Host.RegisterAsset("Prefabs/FingerBeam", BuildFingerBeam("FingerBeam"));
+            Host.RegisterAsset("Prefabs/FingerBeamFrost", BuildFingerBeam("FingerBeamFrost"));
             Host.RegisterAsset(string.Format(GameConfig.MAP_PATH, "Arena"), BuildMap());
             Host.RegisterAsset(GameConfig.PLAYER_PREFAB_PATH, BuildFighter<PlayerControl>("Player", PlayerLayer, fx));
             Host.RegisterAsset(GameConfig.NPC_PREFAB_PATH, BuildFighter<NpcControl>("AI", EnemyLayer, fx));
         }
+        Host.RegisterAsset("Sounds/Blank", Host.BlankClip(0.5f));
         foreach (string fighter in Fighters)
         {
             Host.RegisterAsset(string.Format(GameConfig.INGAME_AVATAR_PATH, fighter), Host.BlankSprite(64f, 64f));
@@ -144,9 +151,9 @@ public static class BattleScene
         return blast;
     }
 
-    static GameObject BuildFingerBeam()
+    static GameObject BuildFingerBeam(string name)
     {
-        GameObject go = Make.Object("FingerBeam");
+        GameObject go = Make.Object(name);
         go.layer = SkillLayer;
         go.tag = Hidden.SkillTag;
         go.AddComponent<BoxCollider2D>();

@@ -127,12 +127,18 @@ public static class Commands
             case "release": Host.SetButton(Hidden.Charge, false); break;
             case "pause":
             case "resume":
+                // What a pause screen does: the game stops by its time scale, and the fighters hold their sounds.
                 InGameManager battle = UnityEngine.Object.FindObjectOfType<InGameManager>();
+                Time.timeScale = verb == "pause" ? 0f : 1f;
                 foreach (BaseCharacter fighter in new BaseCharacter[] { battle.player, battle.enemy })
                 {
                     if (verb == "pause") fighter.OnPause();
                     else fighter.OnResume();
                 }
+                return true;
+            case "difficulty":
+                // What the settings screen would set; the next battle's AI takes its level from it.
+                data.saveData.SetGameDifficult((GameDifficult)Enum.Parse(typeof(GameDifficult), words[1], true));
                 return true;
             case "status":
                 return true;

@@ -16,8 +16,9 @@ public static class MenuScene
         gameManager.AddComponent<GameManager>();
 
         AudioManager audio = Make.Add<AudioManager>("AudioManager");
-        audio.musics = new[] { new LoopingSoundData { volume = 0.8f, pitch = 1f } };
-        audio.sounds = new[] { new SoundClipData { volume = 1f, pitch = 1f }, new SoundClipData { volume = 1f, pitch = 1f } };
+        AudioClip blank = StandIn.Host.BlankClip(0.5f);
+        audio.musics = new[] { new LoopingSoundData { clip = blank, volume = 0.8f, pitch = 1f } };
+        audio.sounds = new[] { new SoundClipData { clip = blank, volume = 1f, pitch = 1f }, new SoundClipData { clip = blank, volume = 1f, pitch = 1f } };
 
         UI2DManager ui = Make.Add<UI2DManager>("UI2DManager");
         ui.UIList = new[] { Make.Object("MenuUI", ui.transform, false) };

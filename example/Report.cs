@@ -6,8 +6,9 @@ using StandIn;
 using UnityEngine;
 
 /// <summary>
-/// What the screen shows, as text: the battle's fighters and hubs, or the menu's view, notes,
-/// labels, money and the dialogs that opened (which the player then closes).
+/// What the screen shows and plays, as text: the battle's fighters, hubs, effects and sounds, or
+/// the menu's view, notes, labels, money and the dialogs that opened (which the player then
+/// closes).
 /// </summary>
 public static class Report
 {
@@ -59,6 +60,10 @@ public static class Report
         Fighter("P1", battle.player, gui.p1Hub, text);
         Fighter("P2", battle.enemy, gui.p2Hub, text);
         text.AppendLine(string.Format("camera {0} size {1:F0}", Camera.main.transform.position, Camera.main.orthographicSize));
+        SpawnPool effects = PoolManager.Pools[GameConfig.EFFECT_POOL_NAME];
+        text.AppendLine(string.Format("effects: {0} | ghost trails {1}", string.Join(", ", Enumerable.Range(0, effects.Count)
+            .GroupBy(i => effects[i].name.TrimEnd("0123456789".ToCharArray())).Select(g => g.Count() > 1 ? g.Key + " x" + g.Count() : g.Key)),
+            PoolManager.Pools[Hidden.GhostPool].Count));
         if (gui.pushBtn.activeInHierarchy) text.AppendLine("push button shown");
         if (gui.winPanel.activeInHierarchy) text.AppendLine("YOU WIN");
         if (gui.losePanel.activeInHierarchy) text.AppendLine("YOU LOSE");
@@ -70,6 +75,9 @@ public static class Report
             side, fighter.currentPowerData.fighterName, fighter.powerLevelIndex, fighter.stateID, fighter.animator.state,
             fighter.HP, fighter.maxHp, fighter.KI, fighter.maxKi, fighter.transform.position,
             hub.IMG_HP.fillAmount, hub.IMG_DELAYHP.fillAmount, hub.TXT_KI.text));
+        // The fighter's sources stand in SoundIndex order.
+        text.AppendLine(side + " sounds: " + string.Join(", ", fighter.gameObject.components.OfType<AudioSource>()
+            .Select((s, i) => s.playing ? (SoundIndex)i + (s.loop ? " (looping)" : "") : s.paused ? (SoundIndex)i + " (paused)" : null).Where(s => s != null)));
     }
 
     static void Menu(StringBuilder text)

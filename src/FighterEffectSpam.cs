@@ -15,7 +15,7 @@ public class FighterEffectSpam : MonoBehaviour
     public Transform groundSmashFx;
     public Transform superAuraFx;
     /// <summary>
-    /// Seconds before a spawned ground or block effect goes back to the pool.
+    /// Seconds before a one-shot effect goes back to the pool.
     /// </summary>
     public float fxLifeTime = 1f;
     public SpriteRenderer aura;
@@ -59,9 +59,17 @@ public class FighterEffectSpam : MonoBehaviour
         bodySize = size;
     }
 
+    /// <summary>
+    /// A particle effect is a one-shot; projectiles, beams and auras are despawned by their states.
+    /// </summary>
     public Transform SpawnPrefab(Transform prefab)
     {
-        return pool.Spawn(prefab);
+        Transform instance = pool.Spawn(prefab);
+        if (prefab.GetComponent<ParticleSystem>() != null)
+        {
+            pool.Despawn(instance, fxLifeTime);
+        }
+        return instance;
     }
 
     public void DespawnPrefab(Transform instance)

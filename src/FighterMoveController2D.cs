@@ -59,7 +59,7 @@ public class FighterMoveController2D : MonoBehaviour
 
     /// <summary>
     /// A new attack starts when the fighter's state changes or a frame passes without a lunge.
-    /// Only combo hits and the super move's push land this way.
+    /// Combo hits, the super move's push and the teleport's strike, a hard hit, land this way.
     /// </summary>
     public void moveATK(Vector2 deltaMovement)
     {
@@ -71,7 +71,7 @@ public class FighterMoveController2D : MonoBehaviour
             isAtkLanded = false;
         }
         atkFrame = Time.frameCount;
-        if (isAtkLanded || (fighter.stateID != StateID.AtkComboStateID && fighter.stateID != StateID.SuperMoveStateID))
+        if (isAtkLanded || (fighter.stateID != StateID.AtkComboStateID && fighter.stateID != StateID.SuperMoveStateID && fighter.stateID != StateID.DashStateID))
         {
             return;
         }
@@ -82,7 +82,7 @@ public class FighterMoveController2D : MonoBehaviour
             return;
         }
         isAtkLanded = true;
-        fighter.hitIndex = fighter.stateID == StateID.SuperMoveStateID ? HitDataIndexName.SUPER_ATK_PUSH : HitDataIndexName.ATK_COMBO;
+        fighter.hitIndex = fighter.stateID == StateID.AtkComboStateID ? HitDataIndexName.ATK_COMBO : HitDataIndexName.SUPER_ATK_PUSH;
         fighter.hitOpponent(ray.point);
     }
 

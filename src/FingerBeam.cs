@@ -15,6 +15,7 @@ public class FingerBeam : BaseSkill {
     PathologicalGames.SpawnPool pool;
     
     List<int> hitedPerson;
+    FingerBeam oppenentSkill;
     
     public override void StartSkill(BaseCharacter _owner){
         base.StartSkill(_owner);
@@ -30,6 +31,7 @@ public class FingerBeam : BaseSkill {
 		}else{
             hitedPerson.Clear();
 		}
+        oppenentSkill = null;
         
         FirstInit();
     }
@@ -40,8 +42,11 @@ public class FingerBeam : BaseSkill {
     void AnimRun () {
         // xFlip mirrors the growth direction when the local x scale is negative.
         Vector3 distance = startPoint.right*xFlip;
-        // Width grows by moveSpeed units per second with no upper limit.
-        width = width + moveSpeed * Time.deltaTime;
+        // Width grows by moveSpeed units per second with no upper limit, until the beam meets the
+        // other fighter's; in their contest only the pushes move it.
+        if(oppenentSkill == null){
+            width = width + moveSpeed * Time.deltaTime;
+        }
         endPoint.position = startPoint.position + distance * width;
         Vector2 colSize = col.size;
         colSize.x = width ;
@@ -59,6 +64,43 @@ public class FingerBeam : BaseSkill {
 	}
 
     void AnimGetHit(){
+        if(oppenentSkill != null){
+            return;
+        }
+        foreach(RaycastHit2D ray in Physics2D.RaycastAll(startPoint.position, startPoint.right*xFlip, width, targetMask)){
+            if(ray.collider == col){
+                continue;
+            }
+            // Beams carry the skill tag. Meeting the other fighter's starts the contest, once for
+            // both beams.
+            FingerBeam skill = ray.collider.GetComponent<FingerBeam>();
+            if(ray.collider.CompareTag(tag) && skill != null){
+                oppenentSkill = skill;
+                skill.oppenentSkill = this;
+                owner.currentState.ReloadState(new SuperSkillReloadParam { isHitSuperSkill = true });
+                owner._oppenent.currentState.ReloadState(new SuperSkillReloadParam { isHitSuperSkill = true });
+                return;
+            }
+            HitboxArea ha = ray.collider.GetComponent<HitboxArea>();
+            if(ha != null && !hitedPerson.Contains(ha.parent.GetInstanceID())){
+                hitedPerson.Add(ha.parent.GetInstanceID());
+                ha.parent.OnGetHit(owner.GetHitData(HitDataIndexName.ULTIMATE_MOVE_LOSE_HARD), ray.point);
+            }
+        }
+    }
+
+    public override void OwnerPushSpeed(float speed){
+        width += speed;
+        oppenentSkill.OppenentPushSpeed(speed);
+    }
+
+    public override void OppenentPushSpeed(float speed){
+        width -= speed;
+        // Pushed back to its starting width, this beam loses the contest.
+        if(width <= widthStart + widthMid + widthEnd){
+            owner.currentState.ReloadState(new SuperSkillReloadParam { isLosehitFight = true });
+            owner._oppenent.currentState.ReloadState(new SuperSkillReloadParam { isEndSkill = true });
+        }
     }
     
     void OnDrawGizmos(){

@@ -52,6 +52,7 @@ public class NPCDashState : BasicState
             opPosition.y = opPosition.y + dashPosition.y;
             _parent._trans.position = opPosition;
             _parent.UpdateFacingEnemy();
+            _parent.moveHandler.moveATK(_parent.GetOpDirection());
             // The larger offset axis picks the animation, and a tie uses the y branch.
             if (Mathf.Abs(dashPosition.x) > Mathf.Abs(dashPosition.y))
             {//theo phuong x

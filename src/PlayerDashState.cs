@@ -68,6 +68,7 @@ public class PlayerDashState : BasicState
 
                 _parent._trans.position = opPos;
                 _parent.UpdateFacingEnemy();
+                _parent.moveHandler.moveATK(_parent.GetOpDirection());
 
                 // The larger axis of the offset picks the strike animation.
                 if (Mathf.Abs(directionDash.x) >Mathf.Abs(directionDash.y))

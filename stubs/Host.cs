@@ -60,6 +60,7 @@ namespace StandIn
         }
 
         public static Sprite BlankSprite(float width, float height) { return new Sprite(new Rect(0f, 0f, width, height)); }
+        public static AudioClip BlankClip(float seconds) { return new AudioClip { length = seconds }; }
 
         public static void SetAxis(string axis, float value) { Input.axes[axis] = value; }
 
@@ -70,7 +71,7 @@ namespace StandIn
             else Input.held.Remove(button);
         }
 
-        /// <summary>Presses a rig button for the next frame only.</summary>
+        /// <summary>Presses and releases a rig button within the next frame, so taps on frames in a row are each a press.</summary>
         public static void Tap(string button) { Input.taps.Add(button); }
 
         public static void SetKey(KeyCode key, bool held)

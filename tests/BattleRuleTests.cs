@@ -215,6 +215,36 @@ public class BattleRuleTests : BattleTestBase
     }
 
     [Fact]
+    public void MeetingBeamsContestUntilOneIsPushedBack()
+    {
+        Start(GameMode.NORMAL);
+        Place(-200f, 200f);
+        player.KI = 80f;
+        npc.KI = 80f;
+        Host.SetButton(Hidden.Charge, true);
+        Host.Step();
+        Tap(Hidden.Ki);
+        Host.SetButton(Hidden.Charge, false);
+        npc.ChangeState(npc.ultimateMoveState);
+        GameObject pushButton = SingletonMono<InGameGUI>.Instance.pushBtn;
+        Assert.True(Until(() => pushButton.activeSelf, 100));
+        // Neither beam grows by itself in the contest: the pushes move both tips alike.
+        Transform[] tips = { Instance("FingerBeam").GetComponent<FingerBeam>().endPoint, Instance("FingerBeamFrost").GetComponent<FingerBeam>().endPoint };
+        float overlap = tips[0].position.x - tips[1].position.x;
+        Host.Step(3);
+        Assert.Equal(overlap, tips[0].position.x - tips[1].position.x, 3);
+        // Without taps the AI's pushes win; the player's taps push back faster.
+        for (int i = 0; i < 40 && pushButton.activeSelf; i++)
+        {
+            Tap(Hidden.ScreenTap);
+        }
+        Assert.False(pushButton.activeSelf);
+        Assert.Equal((StateID.HitHardStateID, npc.maxHp - npc.GetHitData(HitDataIndexName.ULTIMATE_MOVE_LOSE).dame), (npc.stateID, npc.HP));
+        Assert.Equal((StateID.IdleStateID, player.maxHp), (player.stateID, player.HP));
+        Assert.Equal(0, Spawned("FingerBeam"));
+    }
+
+    [Fact]
     public void HardHitsBounceAndAnAirborneLoserFallsBeforeTheEnd()
     {
         Start(GameMode.NORMAL);

@@ -236,26 +236,23 @@ public class BattleTests : BattleTestBase
     public void J8_Ultimate()
     {
         Start(GameMode.NORMAL);
-        Place(0f, 300f, npc.chargeEnergyState);
+        npc.blockState.SetBlockTime(5f);
+        Place(0f, 300f, npc.blockState);
         player.KI = 80f;
         Host.SetButton(Hidden.Charge, true);
         Host.Step();
         Tap(Hidden.Ki);
         Host.SetButton(Hidden.Charge, false);
         Assert.Equal((StateID.UltimateMoveStateID, 20f), (player.stateID, player.KI));
-        // Alerted, the charging AI teleports in (its roll, 10 for seed 2, is under its
-        // dash_counter_rate).
-        Host.Seed(2);
-        Host.Step();
-        Assert.Equal(StateID.DashStateID, npc.stateID);
         Assert.True(Until(() => Spawned("UltimatePrepareFx") == 2 && Spawned("UltimateAuraFx") == 1, 30));
         Assert.True(Until(() => Spawned("FingerBeam") == 1, 30));
         Assert.Equal(0, Spawned("UltimatePrepareFx"));
-        FingerBeam beam = Instance("FingerBeam").GetComponent<FingerBeam>();
-        float length = beam.endPoint.position.x - beam.startPoint.position.x;
-        Host.Step(5);
-        Assert.True(beam.endPoint.position.x - beam.startPoint.position.x > length);
+        // The beam grows to the foe and breaks its block, once.
+        int hp = npc.maxHp - player.GetHitData(HitDataIndexName.ULTIMATE_MOVE_LOSE_HARD).dame;
+        Assert.True(Until(() => npc.HP == hp, 100));
+        Assert.Equal(StateID.HitNormalStateID, npc.stateID);
         Assert.True(Until(() => player.stateID == StateID.IdleStateID, 100));
+        Assert.Equal(hp, npc.HP);
         Assert.Equal(0, Spawned("FingerBeam") + Spawned("UltimateAuraFx"));
     }
 
@@ -274,20 +271,34 @@ public class BattleTests : BattleTestBase
         Host.SetButton(Hidden.Charge, false);
         Assert.True(Until(() => player.stateID == StateID.IdleStateID, 40));
         Assert.Equal(StateID.HitHardStateID, npc.stateID);
+        int hp = npc.HP;
         Tap(Hidden.Teleport);
         Assert.Equal((StateID.DashStateID, 30f), (player.stateID, player.KI));
         Assert.True(Until(() => player.animator.state == AnimationIndex.DASH_ATK_BACK, 10));
-        Assert.Equal(player.moveHandler.dashDistance, player.transform.position.x - npc.transform.position.x, 10f);
-
-        // So does an ultimate's charge.
-        Assert.True(Until(() => player.stateID == StateID.IdleStateID, 40));
-        npc.KI = 100f;
-        Place(0f, 100f, npc.ultimateMoveState);
-        Host.Step();
+        // The strike lands once, a hard hit that keeps the foe open to the chained dash.
+        int strike = player.GetHitData(HitDataIndexName.SUPER_ATK_PUSH).dame;
+        Assert.Equal((StateID.HitHardStateID, hp - strike), (npc.stateID, npc.HP));
+        Host.Step(15);
+        Assert.Equal(hp - strike, npc.HP);
         Tap(Hidden.Teleport);
-        Assert.True(Until(() => player.animator.state == AnimationIndex.DASH_ATK_BACK, 10));
-        Assert.Equal(npc.transform.position + new Vector3(player.moveHandler.dashDistance, 0f, 0f), player.transform.position);
+        Assert.True(Until(() => npc.HP == hp - 2 * strike, 10));
         Assert.Equal(10f, player.KI);
+
+        // An ultimate's charge leaves its fighter open too: the AI's strike cuts the player's short
+        // (its roll, 10 for seed 2, is under its dash_counter_rate).
+        Assert.True(Until(() => player.stateID == StateID.IdleStateID && npc.stateID != StateID.HitHardStateID, 100));
+        Place(0f, 300f, npc.chargeEnergyState);
+        player.KI = 80f;
+        Host.SetButton(Hidden.Charge, true);
+        Host.Step();
+        Tap(Hidden.Ki);
+        Host.SetButton(Hidden.Charge, false);
+        Host.Seed(2);
+        Host.Step();
+        Assert.Equal(StateID.DashStateID, npc.stateID);
+        Assert.True(Until(() => player.stateID == StateID.HitHardStateID, 20));
+        Assert.Equal(player.maxHp - npc.GetHitData(HitDataIndexName.SUPER_ATK_PUSH).dame, player.HP);
+        Assert.Equal(0, Spawned("UltimateAuraFx"));
     }
 
     [Fact]
@@ -384,6 +395,9 @@ public class BattleTests : BattleTestBase
         Assert.True(PoolManager.Pools[Hidden.GhostPool].Count > 0);
         Host.Step(40);
         Assert.Equal(Vector3.zero, camera.localPosition);
+        // The hit effects leave after their short life.
+        Assert.True(Spawned("HitFx") > 0);
+        Assert.True(Until(() => Spawned("HitFx") == 0, 60));
 
         Material shadow = player.facingRoot.Find(ModelDefine.BACKGROUND).GetComponent<SpriteRenderer>().material;
         Vector4 cast = shadow.vectors.Values.Single();
@@ -431,6 +445,8 @@ public class BattleTests : BattleTestBase
         Tap(Hidden.Attack);
         Assert.True(Sound(player, SoundIndex.ATK_1).playing);
         Assert.True(Until(() => player.stateID == StateID.IdleStateID, 40));
+        // A one-shot ends with its clip.
+        Assert.True(Until(() => !Sound(player, SoundIndex.ATK_1).playing, 30));
         Tap(Hidden.Ki);
         Assert.True(Sound(player, SoundIndex.NORMAL_SKILL).playing);
         Assert.True(Until(() => player.stateID == StateID.IdleStateID, 40));
@@ -443,7 +459,7 @@ public class BattleTests : BattleTestBase
         AudioSource loop = Sound(player, SoundIndex.KI_CHARGE_LOOP);
         Assert.True(loop.playing && loop.loop);
         Commands.Run("pause");
-        Assert.True(loop.paused && !loop.playing);
+        Assert.True(loop.paused && !loop.playing && Time.timeScale == 0f);
         Commands.Run("resume");
         Assert.True(loop.playing);
         Host.SetButton(Hidden.Charge, false);

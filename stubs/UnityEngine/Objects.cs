@@ -21,6 +21,8 @@ namespace UnityEngine
 
         static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.destroyed; }
 
+        public int GetInstanceID() { return GetHashCode(); }
+
         public static bool operator ==(Object x, Object y)
         {
             bool xNull = IsNull(x), yNull = IsNull(y);

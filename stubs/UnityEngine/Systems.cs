@@ -115,21 +115,18 @@ namespace UnityEngine
         /// <summary>The nearest box collider on one of the mask's layers that the ray meets within distance.</summary>
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)
         {
+            return RaycastAll(origin, direction, distance, layerMask).FirstOrDefault();
+        }
+
+        /// <summary>Every box collider on one of the mask's layers that the ray meets within distance, nearest first.</summary>
+        public static RaycastHit2D[] RaycastAll(Vector2 origin, Vector2 direction, float distance, int layerMask)
+        {
             Vector2 dir = direction;
             dir.Normalize();
-            RaycastHit2D best = new RaycastHit2D();
-            float bestDistance = float.MaxValue;
-            foreach (BoxCollider2D box in Engine.objects.Where(o => o.activeInHierarchy && (layerMask & (1 << o.layer)) != 0)
-                         .SelectMany(o => o.components.OfType<BoxCollider2D>()).Where(b => b.enabled))
-            {
-                float hit = box.Intersect(origin, dir);
-                if (hit >= 0f && hit <= distance && hit < bestDistance)
-                {
-                    bestDistance = hit;
-                    best = new RaycastHit2D { collider = box, distance = hit, point = origin + dir * hit };
-                }
-            }
-            return best;
+            return Engine.objects.Where(o => o.activeInHierarchy && (layerMask & (1 << o.layer)) != 0)
+                .SelectMany(o => o.components.OfType<BoxCollider2D>()).Where(b => b.enabled)
+                .Select(box => new { box, hit = box.Intersect(origin, dir) }).Where(b => b.hit >= 0f && b.hit <= distance).OrderBy(b => b.hit)
+                .Select(b => new RaycastHit2D { collider = b.box, distance = b.hit, point = origin + dir * b.hit }).ToArray();
         }
     }
 
@@ -142,11 +139,11 @@ namespace UnityEngine
     {
         public Vector2 size = new Vector2(1f, 1f);
 
-        /// <summary>Distance along the unit ray to the world box (rotation ignored), or -1 when it misses.</summary>
+        /// <summary>Distance along the unit ray to the world box (the offset turns with the object, the sides stay axis-aligned), or -1 when it misses.</summary>
         internal float Intersect(Vector2 origin, Vector2 dir)
         {
             Vector3 scale = transform.lossyScale;
-            Vector2 center = transform.position + new Vector3(offset.x * scale.x, offset.y * scale.y);
+            Vector2 center = transform.TransformPoint(offset);
             float halfX = Math.Abs(size.x * scale.x) / 2f, halfY = Math.Abs(size.y * scale.y) / 2f;
             float tMin = 0f, tMax = float.MaxValue;
             if (!Slab(origin.x, dir.x, center.x - halfX, center.x + halfX, ref tMin, ref tMax)) return -1f;
@@ -277,14 +274,21 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>Marks a one-shot particle effect; nothing is drawn.</summary>
+    public sealed class ParticleSystem : Component
+    {
+    }
+
     public sealed class AudioClip : Object
     {
+        public float length { get; internal set; }
     }
 
     public sealed class AudioSource : Behaviour
     {
         float _volume = 1f;
-        internal bool playing;
+        bool _playing;
+        float end;
         internal bool paused;
         public AudioClip clip;
         public float pitch = 1f;
@@ -296,25 +300,38 @@ namespace UnityEngine
             set { _volume = Mathf.Clamp01(value); }
         }
 
-        public void Play()
+        /// <summary>Silent without a clip; a play that does not loop ends with its clip.</summary>
+        internal bool playing
         {
-            playing = true;
-            paused = false;
+            get { return _playing && (loop || Time.unscaledTime < end); }
         }
 
+        public void Play()
+        {
+            _playing = clip != null;
+            paused = false;
+            end = Time.unscaledTime + (clip != null ? clip.length : 0f);
+        }
+
+        /// <summary>A pause keeps the time left, which UnPause plays on.</summary>
         public void Pause()
         {
             paused = playing;
-            playing = false;
+            _playing = false;
+            end -= Time.unscaledTime;
         }
 
         public void UnPause()
         {
-            playing = playing || paused;
+            if (paused)
+            {
+                _playing = true;
+                end += Time.unscaledTime;
+            }
             paused = false;
         }
 
-        public void Stop() { playing = paused = false; }
+        public void Stop() { _playing = paused = false; }
     }
 
     /// <summary>Kept in memory for the run.</summary>
@@ -375,7 +392,6 @@ namespace UnityEngine
         {
             heldLastFrame.Clear();
             heldLastFrame.UnionWith(held);
-            heldLastFrame.UnionWith(taps);
             taps.Clear();
         }
 
