@@ -46,7 +46,7 @@ public static class Commands
                 AdsFyber.Instance.PlayRewardVideo(result =>
                 {
                     Debug.Log("video ended: " + result);
-                    data.ViewRewaredAds();
+                    if (result == AdsManager.AdsVideoEndError.None) data.ViewRewaredAds();
                 });
                 break;
             case "interstitial":

@@ -13,6 +13,7 @@ public static class Scenes
         Host.RegisterScene(SceneIndex.Battle, BattleScene.Build);
         PoolDemoScene.Register();
         BattleScene.RegisterAssets();
+        Host.SetAdFinishedMessage(Hidden.VideoFinished);
         Host.LoadScene(SceneIndex.Menu);
         Host.Step();
     }

@@ -1,7 +1,7 @@
 // Stand-in for the Fyber ad SDK (FyberPlugin), an ad service that is not rebuilt. A request is
 // answered through FyberCallback on a later frame with an ad of that format; starting an ad
-// reports it started, then finished; a currency request answers with the response the host
-// queued, or with VirtualCurrencyError when none is queued.
+// reports it started, then finished with the closing message the host set; a currency request
+// answers with the response the host queued, or with VirtualCurrencyError when none is queued.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -42,6 +42,7 @@ namespace FyberPlugin
     public static class FyberCallback
     {
         internal static readonly Queue<VirtualCurrencyResponse> currency = new Queue<VirtualCurrencyResponse>();
+        internal static string finishedMessage;
 
         public static event Action<Ad> AdAvailable;
         public static event Action<AdFormat> AdNotAvailable;
@@ -68,7 +69,7 @@ namespace FyberPlugin
             Later(() =>
             {
                 AdStarted?.Invoke(ad);
-                Later(() => AdFinished?.Invoke(new AdResult(AdStatus.OK, "CLOSE_FINISHED", ad.AdFormat)));
+                Later(() => AdFinished?.Invoke(new AdResult(AdStatus.OK, finishedMessage, ad.AdFormat)));
             });
         }
 

@@ -83,6 +83,9 @@ namespace StandIn
         public static void SetReachability(NetworkReachability reachability) { Application.reachability = reachability; }
         public static void ReportInjection() { InjectionDetector.detected?.Invoke(); }
 
+        /// <summary>Sets the message the ad service closes an ad watched to the end with.</summary>
+        public static void SetAdFinishedMessage(string message) { FyberCallback.finishedMessage = message; }
+
         public static void QueueCurrencyResponse(double coins, string transactionId)
         {
             FyberCallback.currency.Enqueue(new VirtualCurrencyResponse(coins, transactionId));

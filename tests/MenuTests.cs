@@ -189,7 +189,7 @@ public class MenuTests
         var results = new List<AdsManager.AdsVideoEndError>();
         Assert.True(ads.PlayRewardVideo(results.Add));
         Host.Step(3);
-        Assert.Single(results);
+        Assert.Equal(new[] { AdsManager.AdsVideoEndError.None }, results);
         Assert.True(ads.IsVideoAvaiable());
 
         Assert.True(Scenes.StepUntil(ads.IsInterstitialAvaiable, 3000));
