@@ -19,10 +19,14 @@ public static class PoolDemoScene
 
     static void BuildCreation()
     {
+        // The demo looks its pool and prefab up by two hidden pool names and a hidden prefab name:
+        // the pool it makes and its prefab carry two of them, a second pool the third.
         CreationExample demo = Make.Add<CreationExample>("CreationExample");
+        demo.poolName = Hidden.DemoPool;
+        Make.Add<SpawnPool>("SpawnPool").poolName = Hidden.DemoSpawnPool;
         using (Host.Prefabs())
         {
-            demo.testPrefab = Make.Sprite("Cube", null, 1f, 1f).transform;
+            demo.testPrefab = Make.Sprite(Hidden.DemoPrefab, null, 1f, 1f).transform;
         }
     }
 

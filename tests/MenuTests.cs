@@ -252,7 +252,10 @@ public class MenuTests
         TestGame.Launch();
         Host.LoadScene(PoolDemoScene.Creation);
         Host.Step();
-        SpawnPool pool = PoolManager.Pools.pools.Values.Single();
+        // Its test instance, spawned from the other pool, and no exception.
+        Assert.Equal(1, PoolManager.Pools[Hidden.DemoSpawnPool].Count);
+        Assert.DoesNotContain(Host.Log, entry => entry.StartsWith("Exception"));
+        SpawnPool pool = PoolManager.Pools[Hidden.DemoPool];
         var counts = new List<int> { pool.Count };
         Assert.True(Scenes.StepUntil(() => { counts.Add(pool.Count); return pool.Count == 0; }, 800));
         // One at a time, never more than five; then all are despawned.
