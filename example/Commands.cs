@@ -34,6 +34,11 @@ public static class Commands
             case "achievement": return Click(menu, m => m.OnAdsAchievement());
             case "back":
                 // The other views' back button: to the menu through the loading view.
+                if (UnityEngine.Object.FindObjectOfType<ViewManager>() == null)
+                {
+                    Debug.Log("the menu is not shown");
+                    return true;
+                }
                 SingletonMono<GlobalGUI>.Instance.loadUIView.StartoadView(() => ViewManager.SwitchView(ViewIndex.MenuView));
                 break;
             // What the shop, the settings and the reward screens would call, which are not in the game.
@@ -97,9 +102,20 @@ public static class Commands
             case "battle":
                 // The game spells its training mode TRANING.
                 string mode = words.Length > 1 ? words[1].ToLowerInvariant().Replace("training", "traning") : "normal";
-                Scenes.EnterBattle((GameMode)Enum.Parse(typeof(GameMode), mode, true));
+                if (!Enum.TryParse(mode, true, out GameMode gameMode) || !Enum.IsDefined(typeof(GameMode), gameMode))
+                {
+                    Debug.Log("unknown mode");
+                    return true;
+                }
+                Scenes.EnterBattle(gameMode);
                 return true;
             case "menu":
+                // Shown again while it still fades out, the loading screen would hide before it loads.
+                if (SingletonMono<GlobalGUI>.Instance.loadMainMenu.gameObject.activeSelf)
+                {
+                    Debug.Log("the loading screen still shows; wait");
+                    return true;
+                }
                 Scenes.BackToMenu();
                 return true;
             case "move":
@@ -128,6 +144,11 @@ public static class Commands
             case "pause":
             case "resume":
                 InGameManager battle = UnityEngine.Object.FindObjectOfType<InGameManager>();
+                if (battle == null)
+                {
+                    Debug.Log("no battle is running");
+                    return true;
+                }
                 foreach (BaseCharacter fighter in new BaseCharacter[] { battle.player, battle.enemy })
                 {
                     if (verb == "pause") fighter.OnPause();

@@ -23,9 +23,16 @@ public static class Program
                 break;
             }
             Console.WriteLine("> " + line);
-            if (!Commands.Run(line))
+            try
             {
-                Console.WriteLine("unknown command: " + line);
+                if (!Commands.Run(line))
+                {
+                    Console.WriteLine("unknown command: " + line);
+                }
+            }
+            catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException)
+            {
+                Console.WriteLine("missing or wrong value: " + line);
             }
             Console.WriteLine(Report.Current());
         }
