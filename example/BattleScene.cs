@@ -19,7 +19,7 @@ public static class BattleScene
         CameraFxHandle cameraFx = Make.Add<CameraFxHandle>("CameraRig");
         GameObject camera = Make.Object("MainCamera", cameraFx.transform);
         camera.tag = "MainCamera";
-        camera.AddComponent<Camera>();
+        camera.AddComponent<Camera>().orthographicSize = 130f;
         camera.AddComponent<CameraShake>();
 
         Make.Add<SpawnPool>("EffectPool").poolName = GameConfig.EFFECT_POOL_NAME;

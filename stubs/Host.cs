@@ -29,15 +29,7 @@ namespace StandIn
             FB.activations = 0;
             FB.events.Clear();
             InjectionDetector.detected = null;
-            Application.reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
             UnityEngine.Random.rng = new System.Random(0);
-        }
-
-        /// <summary>Seconds of game time one frame lasts, before Time.timeScale.</summary>
-        public static float FrameTime
-        {
-            get { return Time.frameTime; }
-            set { Time.frameTime = value; }
         }
 
         public static void Step(int frames = 1)
@@ -80,7 +72,6 @@ namespace StandIn
         }
 
         public static void Seed(int seed) { UnityEngine.Random.rng = new System.Random(seed); }
-        public static void SetReachability(NetworkReachability reachability) { Application.reachability = reachability; }
         public static void ReportInjection() { InjectionDetector.detected?.Invoke(); }
 
         /// <summary>Sets the message the ad service closes an ad watched to the end with.</summary>

@@ -71,7 +71,7 @@ namespace UnityEngine
                 mb.awoken = true;
                 Send(mb, "Awake");
             }
-            if (mb.enabled && !mb.enabledCalled && !mb.destroyed && mb.gameObject.activeInHierarchy)
+            if (!mb.enabledCalled && !mb.destroyed && mb.gameObject.activeInHierarchy)
             {
                 mb.enabledCalled = true;
                 Send(mb, "OnEnable");
@@ -100,12 +100,6 @@ namespace UnityEngine
                 if (active) Wake(mb);
                 else Sleep(mb);
             }
-        }
-
-        internal static void EnabledChanged(MonoBehaviour mb, bool enabled)
-        {
-            if (enabled) Wake(mb);
-            else Sleep(mb);
         }
 
         /// <summary>Runs a block that creates objects and wakes them all at its end, as a scene load or a clone does.</summary>
@@ -187,7 +181,6 @@ namespace UnityEngine
         {
             if (value == null) return null;
             if (map.TryGetValue(value, out object mapped)) return mapped;
-            if (value is Material material) return new Material(material);
             if (value is Array array && typeof(Object).IsAssignableFrom(array.GetType().GetElementType()))
             {
                 Array copy = (Array)array.Clone();
@@ -369,7 +362,7 @@ namespace UnityEngine
 
         static bool Runs(MonoBehaviour mb)
         {
-            return !mb.destroyed && mb.enabled && mb.gameObject.activeInHierarchy;
+            return !mb.destroyed && mb.gameObject.activeInHierarchy;
         }
 
         internal static void SendToAll(string message, params object[] args)

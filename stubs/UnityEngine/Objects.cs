@@ -152,12 +152,6 @@ namespace UnityEngine
             set { owner.name = value; }
         }
 
-        public string tag
-        {
-            get { return owner.tag; }
-            set { owner.tag = value; }
-        }
-
         public T GetComponent<T>() { return owner.GetComponent<T>(); }
         public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
         public Component GetComponentInChildren(Type t) { return owner.GetComponentInChildren(t); }
@@ -177,18 +171,6 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        [NonSerialized] bool _enabled = true;
-
-        public bool enabled
-        {
-            get { return _enabled; }
-            set
-            {
-                if (_enabled == value) return;
-                _enabled = value;
-                if (this is MonoBehaviour mb && gameObject.activeInHierarchy) Engine.EnabledChanged(mb, value);
-            }
-        }
     }
 
     public class Transform : Component
@@ -250,7 +232,6 @@ namespace UnityEngine
 
         public Vector3 localEulerAngles
         {
-            get { return new Vector3(0f, 0f, localRotation.zDegrees); }
             set { localRotation = Quaternion.AroundZ(value.z); }
         }
 

@@ -93,7 +93,7 @@ namespace UnityEngine
 
     public sealed class Camera : Behaviour
     {
-        public float orthographicSize = 130f;
+        public float orthographicSize;
 
         public static Camera main
         {
@@ -105,7 +105,6 @@ namespace UnityEngine
     {
         public Collider2D collider { get; internal set; }
         public Vector2 point { get; internal set; }
-        public float distance { get; internal set; }
 
         public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }
     }
@@ -120,13 +119,13 @@ namespace UnityEngine
             RaycastHit2D best = new RaycastHit2D();
             float bestDistance = float.MaxValue;
             foreach (BoxCollider2D box in Engine.objects.Where(o => o.activeInHierarchy && (layerMask & (1 << o.layer)) != 0)
-                         .SelectMany(o => o.components.OfType<BoxCollider2D>()).Where(b => b.enabled))
+                         .SelectMany(o => o.components.OfType<BoxCollider2D>()))
             {
                 float hit = box.Intersect(origin, dir);
                 if (hit >= 0f && hit <= distance && hit < bestDistance)
                 {
                     bestDistance = hit;
-                    best = new RaycastHit2D { collider = box, distance = hit, point = origin + dir * hit };
+                    best = new RaycastHit2D { collider = box, point = origin + dir * hit };
                 }
             }
             return best;
@@ -174,8 +173,6 @@ namespace UnityEngine
             get { return _material ?? (_material = new Material()); }
             set { _material = value; }
         }
-
-        public virtual Bounds bounds { get { return new Bounds { center = transform.position }; } }
     }
 
     public sealed class SpriteRenderer : Renderer
@@ -183,13 +180,13 @@ namespace UnityEngine
         public Sprite sprite;
         public Color color = Color.white;
 
-        public override Bounds bounds
+        public Bounds bounds
         {
             get
             {
                 Vector3 s = transform.lossyScale;
                 Vector2 size = sprite == null ? Vector2.zero : sprite.rect.size;
-                return new Bounds { center = transform.position, size = new Vector3(Math.Abs(size.x * s.x), Math.Abs(size.y * s.y), 0f) };
+                return new Bounds { size = new Vector3(Math.Abs(size.x * s.x), Math.Abs(size.y * s.y), 0f) };
             }
         }
     }
@@ -211,14 +208,6 @@ namespace UnityEngine
         public Vector2 mainTextureOffset;
 
         internal Material() { }
-
-        public Material(Material source)
-        {
-            mainTextureScale = source.mainTextureScale;
-            mainTextureOffset = source.mainTextureOffset;
-            offsets = new Dictionary<string, Vector2>(source.offsets);
-            vectors = new Dictionary<string, Vector4>(source.vectors);
-        }
 
         public void SetTextureOffset(string name, Vector2 value) { offsets[name] = value; }
         public void SetVector(string name, Vector4 value) { vectors[name] = value; }
@@ -332,21 +321,17 @@ namespace UnityEngine
     public enum NetworkReachability
     {
         NotReachable,
-        ReachableViaCarrierDataNetwork,
         ReachableViaLocalAreaNetwork
     }
 
     public static class Application
     {
-        internal static NetworkReachability reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-
         public static string version { get { return "1.0.0"; } }
-        public static NetworkReachability internetReachability { get { return reachability; } }
+        public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
     }
 
     public enum KeyCode
     {
-        None = 0,
         Escape = 27
     }
 

@@ -85,8 +85,6 @@ namespace UnityEngine
     {
         public float x;
         public float y;
-        public float z;
-        public float w;
 
         public static implicit operator Vector4(Vector2 v) { return new Vector4 { x = v.x, y = v.y }; }
     }
@@ -107,15 +105,6 @@ namespace UnityEngine
         {
             double half = degrees * Math.PI / 360.0;
             return new Quaternion { z = (float)Math.Sin(half), w = (float)Math.Cos(half) };
-        }
-
-        internal float zDegrees
-        {
-            get
-            {
-                float degrees = (float)(Math.Atan2(z, w) * 360.0 / Math.PI);
-                return degrees < 0f ? degrees + 360f : degrees;
-            }
         }
 
         internal Quaternion inverse { get { return new Quaternion { x = -x, y = -y, z = -z, w = w }; } }
@@ -169,7 +158,6 @@ namespace UnityEngine
 
     public struct Bounds
     {
-        public Vector3 center;
         public Vector3 size;
     }
 
