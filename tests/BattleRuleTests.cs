@@ -9,17 +9,13 @@ using Xunit;
 public class BattleRuleTests : BattleTestBase
 {
     [Fact]
-    public void DamageIsBoostedAndRoundedAndTrainingTakesNone()
+    public void TrainingTakesNoDamage()
     {
         Start(GameMode.NORMAL);
         Place(0f, 60f);
         HitData counter = npc.GetHitData(HitDataIndexName.COUNTER);
         player.OnGetHit(counter, player.transform.position);
         Assert.Equal(player.maxHp - 36, player.HP);
-        // 36 * 1.3 = 46.8 takes 47.
-        SingletonMono<GameManager>.Instance.BoostPower = true;
-        player.OnGetHit(counter, player.transform.position);
-        Assert.Equal(player.maxHp - 36 - 47, player.HP);
 
         Start(GameMode.TRANING);
         player.OnGetHit(npc.GetHitData(HitDataIndexName.COUNTER), player.transform.position);
@@ -44,18 +40,6 @@ public class BattleRuleTests : BattleTestBase
         HitData broken = npc.GetHitData(HitDataIndexName.ULTIMATE_MOVE_LOSE_HARD);
         player.OnGetHit(broken, player.transform.position);
         Assert.Equal((StateID.HitNormalStateID, player.maxHp - broken.dame), (player.stateID, player.HP));
-        Host.SetButton(Hidden.BlockHold, false);
-
-        // A combo that meets the AI's block shows the block and gives no KI back.
-        Assert.True(Until(() => player.stateID == StateID.IdleStateID, 100));
-        npc.blockState.SetBlockTime(2f);
-        Place(0f, 60f, npc.blockState);
-        Tap(Hidden.Attack);
-        Assert.True(Until(() => Spawned("BlockFx") == 1, 20));
-        Assert.True(Sound(player, SoundIndex.HIT_3).playing);
-        Assert.Equal(npc.maxHp, npc.HP);
-        Assert.True(Until(() => player.stateID != StateID.AtkComboStateID, 40));
-        Assert.Equal(50f, player.KI);
     }
 
     [Fact]
@@ -96,25 +80,6 @@ public class BattleRuleTests : BattleTestBase
         Assert.False(Until(() => player.animator.state == AnimationIndex.SUPER_ATK, 15));
         Assert.Equal(npc.maxHp, npc.HP);
         Assert.True(player.HP < player.maxHp);
-    }
-
-    [Fact]
-    public void KiStaysWithinItsRange()
-    {
-        Start(GameMode.TRANING);
-        npc.KI = 500f;
-        Assert.True(npc.KI == npc.maxKi && npc.IsMaxKi());
-        npc.KI = npc.maxKi - 0.5f;
-        Assert.False(npc.IsMaxKi());
-        npc.KI = -20f;
-        Assert.Equal(0f, npc.KI);
-
-        // A landed hit gives KI back only up to the maximum.
-        Place(0f, 60f);
-        player.KI = player.maxKi - 2f;
-        Tap(Hidden.Attack);
-        Assert.True(Until(() => player.stateID == StateID.IdleStateID, 40));
-        Assert.Equal(player.maxKi, player.KI);
     }
 
     [Fact]

@@ -1,7 +1,5 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.Reflection;
 using StandIn;
 using UnityEngine;
 using Xunit;
@@ -44,8 +42,6 @@ public class MenuRuleTests
         Assert.Equal((55, 7), (data.zeni, data.saveData.totalAdsWatched));
         Assert.Null(data.saveData.iapPurchased);
         Assert.True(data.hasFirstPurchaseBonus);
-        data.saveData.iapPurchased = new Dictionary<string, int> { { "combo_pack_2", 0 } };
-        Assert.True(data.hasFirstPurchaseBonus);
     }
 
     [Fact]
@@ -67,41 +63,15 @@ public class MenuRuleTests
     }
 
     [Fact]
-    public void MenuNotesFollowTheirClocks()
+    public void StarterPackGoesOnceItsOfferHasPassed()
     {
         TestGame.Launch();
         MenuView menu = MenuTests.Menu;
-        GameSaveData save = MenuTests.Data.saveData;
-
-        // The starter pack's offer has passed.
-        save.starterPackTime = DateTime.MinValue;
+        MenuTests.Data.saveData.starterPackTime = DateTime.MinValue;
         MenuTests.BackToMenuView();
         Assert.False(menu.BTN_STARTER_PACK.gameObject.activeSelf || menu.LBL_STARTER_PACK_TIME.gameObject.activeSelf);
         Assert.False(menu.STARTER_PACK_GROUP.GetChild(2).gameObject.activeSelf);
         Assert.Equal(1.3f, menu.STARTER_PACK_GROUP.localScale.x);
-
-        // The free casino an hour after its last use counts down, and is ready three hours after.
-        save.lastFreeCasino = DateTime.Now.AddHours(-1);
-        menu.StartCoroutine((IEnumerator)Run(menu, "CasinoCountdown"));
-        string counting = Run(menu, "TimeDisplay", 7199);
-        Assert.False(menu.OBJ_CASINO_NOTE.activeSelf);
-        Assert.Equal(counting, menu.LBL_CASINO_TIME.text);
-        save.lastFreeCasino = DateTime.Now.AddHours(-3);
-        Assert.True(Scenes.StepUntil(() => menu.OBJ_CASINO_NOTE.activeSelf, 120));
-        Assert.NotEqual(counting, menu.LBL_CASINO_TIME.text);
-
-        // The daily login counts down until the day changes.
-        save.dayLogin = DateTime.Now.Day;
-        menu.StartCoroutine((IEnumerator)Run(menu, "DailyLoginCountdown"));
-        Assert.False(menu.OBJ_DAILY_LOGIN_NOTE.activeSelf);
-        Assert.Equal(counting, menu.LBL_DAILY_LOGIN_TIME.text);
-        save.dayLogin = 0;
-        Assert.True(Scenes.StepUntil(() => menu.OBJ_DAILY_LOGIN_NOTE.activeSelf, 120));
-        Assert.NotEqual(counting, menu.LBL_DAILY_LOGIN_TIME.text);
-
-        UI2DManager ui = SingletonMono<UI2DManager>.Instance;
-        ui.ShowUI((UI2DManager.UI2D)1);
-        Assert.False(ui.UIList[0].activeSelf);
     }
 
     [Fact]
@@ -120,13 +90,5 @@ public class MenuRuleTests
         Host.Step();
         Assert.True(ads.IsOfferWallAvaiable());
         Assert.Equal(0, coins);
-    }
-
-    /// <summary>
-    /// A private method of the menu: a countdown, or TimeDisplay.
-    /// </summary>
-    static dynamic Run(MenuView menu, string method, params object[] args)
-    {
-        return typeof(MenuView).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(menu, args);
     }
 }

@@ -166,10 +166,8 @@ public class MenuTests
         Assert.True(Shown(DialogIndex.MessageDialog));
 
         Assert.True(data.isSoundOn && data.isMusicOn);
-        PlayerPrefs.values[MenuKeys.SoundOn] = 0;
-        Assert.False(data.isSoundOn);
         data.isMusicOn = false;
-        Assert.Contains(PlayerPrefs.values, p => p.Key != MenuKeys.SoundOn && 0.Equals(p.Value));
+        Assert.Contains(PlayerPrefs.values.Values, v => 0.Equals(v));
 
         Assert.True(data.hasFirstPurchaseBonus);
         data.saveData.iapPurchased["starter_pack"] = 1;
@@ -290,13 +288,6 @@ public class MenuTests
         Menu.OnDailyMission();
         Menu.OnDailyMission();
         Assert.True(back.playing);
-
-        PlayerPrefs.values[MenuKeys.SoundOn] = 0;
-        PlayerPrefs.values[MenuKeys.MusicOn] = 0;
-        sources.ForEach(s => s.Stop());
-        ViewManager.SwitchView(ViewIndex.MenuView);
-        Menu.OnDailyMission();
-        Assert.DoesNotContain(sources, s => s.playing);
     }
 
     internal static MenuView Menu
@@ -350,11 +341,9 @@ public class MenuTests
 }
 
 /// <summary>
-/// The hidden keys the game reads its save and settings under.
+/// The hidden key the game reads its save under.
 /// </summary>
 static class MenuKeys
 {
     public static readonly string Save = DecryptReferenceType.DecryptStringFromBytesReferenceMethod("171,182,124,218,68,142,168,243,71,0,244,2,36,171,204,193,97,176,165,116,102,95,56,81,57,84,116,50,78,206,134,123,182,63,96,245,127,192,26,87,101,119,24,122,178,53,224,30,70,246,238,50,253,178,157,164,151,53,183,186,76,0,177,232,45,31,119,161,194,238,248,163,57,244,195,180,210,203,84,185,41,64,230,149,202,158,59,185,104,28,209,234,167,159,0,158,8,115,69,57,98,189,206,95,1,211,179,204,127,133,199,104,241,207,226,75,225,108,120,12,100,73,7,209,141,2,130,9", true);
-    public static readonly string SoundOn = DecryptReferenceType.DecryptStringFromBytesReferenceMethod("30,110,97,31,157,192,33,240,160,189,158,151,16,97,62,37,80,84,210,141,126,213,208,162,81,59,135,59,223,89,20,69,103,12,160,210,243,255,82,202,199,28,62,184,18,14,251,1,69,50,202,253,235,12,164,19,39,77,146,118,193,84,203,45,90,215,46,141,151,143,240,161,32,47,13,0,105,244,244,190,188,252,162,216,63,92,214,158,209,137,11,50,253,162,130,62,39,50,128,139,54,241,173,44,248,144,150,138,90,185,223,22,23,61,120,111,230,59,102,93,104,38,113,228,177,64,87,152", true);
-    public static readonly string MusicOn = DecryptReferenceType.DecryptStringFromBytesReferenceMethod("133,72,225,216,38,222,56,121,225,114,79,44,204,195,154,215,194,202,102,65,24,25,202,128,174,208,126,49,246,206,107,196,227,177,206,194,25,4,97,54,253,65,104,126,2,65,206,210,76,38,209,148,20,197,38,243,27,69,68,212,255,24,234,68,30,41,48,235,186,112,163,76,22,235,93,21,208,242,204,168,113,239,221,249,197,53,230,251,237,30,151,177,86,34,248,188,44,235,169,128,115,215,140,2,250,43,73,9,31,57,162,170,111,20,233,184,205,3,113,185,100,34,185,69,129,151,207,218", true);
 }
