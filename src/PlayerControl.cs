@@ -253,7 +253,6 @@ public class PlayerControl : BaseCharacter
     /// </summary>
     public void RecoveryKI()
     {
-        // Adds 5 per call, and there is no cap here.
         KI = KI + 5f;
     }
 
