@@ -34,6 +34,11 @@ public static class Commands
             case "achievement": return Click(menu, m => m.OnAdsAchievement());
             case "back":
                 // The other views' back button: to the menu through the loading view.
+                if (UnityEngine.Object.FindObjectOfType<ViewManager>() == null)
+                {
+                    Debug.Log("the menu is not shown");
+                    return true;
+                }
                 SingletonMono<GlobalGUI>.Instance.loadUIView.StartoadView(() => ViewManager.SwitchView(ViewIndex.MenuView));
                 break;
             // What the shop, the settings and the reward screens would call, which are not in the game.
@@ -46,7 +51,7 @@ public static class Commands
                 AdsFyber.Instance.PlayRewardVideo(result =>
                 {
                     Debug.Log("video ended: " + result);
-                    data.ViewRewaredAds();
+                    if (result == AdsManager.AdsVideoEndError.None) data.ViewRewaredAds();
                 });
                 break;
             case "interstitial":
@@ -97,9 +102,20 @@ public static class Commands
             case "battle":
                 // The game spells its training mode TRANING.
                 string mode = words.Length > 1 ? words[1].ToLowerInvariant().Replace("training", "traning") : "normal";
-                Scenes.EnterBattle((GameMode)Enum.Parse(typeof(GameMode), mode, true));
+                if (!Enum.TryParse(mode, true, out GameMode gameMode) || !Enum.IsDefined(typeof(GameMode), gameMode))
+                {
+                    Debug.Log("unknown mode");
+                    return true;
+                }
+                Scenes.EnterBattle(gameMode);
                 return true;
             case "menu":
+                // Shown again while it still fades out, the loading screen would hide before it loads.
+                if (SingletonMono<GlobalGUI>.Instance.loadMainMenu.gameObject.activeSelf)
+                {
+                    Debug.Log("the loading screen still shows; wait");
+                    return true;
+                }
                 Scenes.BackToMenu();
                 return true;
             case "move":
@@ -129,6 +145,11 @@ public static class Commands
             case "resume":
                 // What a pause screen does: the game stops by its time scale, and the fighters hold their sounds.
                 InGameManager battle = UnityEngine.Object.FindObjectOfType<InGameManager>();
+                if (battle == null)
+                {
+                    Debug.Log("no battle is running");
+                    return true;
+                }
                 Time.timeScale = verb == "pause" ? 0f : 1f;
                 foreach (BaseCharacter fighter in new BaseCharacter[] { battle.player, battle.enemy })
                 {

@@ -74,7 +74,7 @@ public class FingerBeam : BaseSkill {
             // Beams carry the skill tag. Meeting the other fighter's starts the contest, once for
             // both beams.
             FingerBeam skill = ray.collider.GetComponent<FingerBeam>();
-            if(ray.collider.CompareTag(tag) && skill != null){
+            if(ray.collider.CompareTag(gameObject.tag) && skill != null){
                 oppenentSkill = skill;
                 skill.oppenentSkill = this;
                 owner.currentState.ReloadState(new SuperSkillReloadParam { isHitSuperSkill = true });

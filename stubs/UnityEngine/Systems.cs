@@ -93,7 +93,7 @@ namespace UnityEngine
 
     public sealed class Camera : Behaviour
     {
-        public float orthographicSize = 130f;
+        public float orthographicSize;
 
         public static Camera main
         {
@@ -105,7 +105,6 @@ namespace UnityEngine
     {
         public Collider2D collider { get; internal set; }
         public Vector2 point { get; internal set; }
-        public float distance { get; internal set; }
 
         public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }
     }
@@ -124,9 +123,9 @@ namespace UnityEngine
             Vector2 dir = direction;
             dir.Normalize();
             return Engine.objects.Where(o => o.activeInHierarchy && (layerMask & (1 << o.layer)) != 0)
-                .SelectMany(o => o.components.OfType<BoxCollider2D>()).Where(b => b.enabled)
+                .SelectMany(o => o.components.OfType<BoxCollider2D>())
                 .Select(box => new { box, hit = box.Intersect(origin, dir) }).Where(b => b.hit >= 0f && b.hit <= distance).OrderBy(b => b.hit)
-                .Select(b => new RaycastHit2D { collider = b.box, distance = b.hit, point = origin + dir * b.hit }).ToArray();
+                .Select(b => new RaycastHit2D { collider = b.box, point = origin + dir * b.hit }).ToArray();
         }
     }
 
@@ -171,8 +170,6 @@ namespace UnityEngine
             get { return _material ?? (_material = new Material()); }
             set { _material = value; }
         }
-
-        public virtual Bounds bounds { get { return new Bounds { center = transform.position }; } }
     }
 
     public sealed class SpriteRenderer : Renderer
@@ -180,13 +177,13 @@ namespace UnityEngine
         public Sprite sprite;
         public Color color = Color.white;
 
-        public override Bounds bounds
+        public Bounds bounds
         {
             get
             {
                 Vector3 s = transform.lossyScale;
                 Vector2 size = sprite == null ? Vector2.zero : sprite.rect.size;
-                return new Bounds { center = transform.position, size = new Vector3(Math.Abs(size.x * s.x), Math.Abs(size.y * s.y), 0f) };
+                return new Bounds { size = new Vector3(Math.Abs(size.x * s.x), Math.Abs(size.y * s.y), 0f) };
             }
         }
     }
@@ -208,14 +205,6 @@ namespace UnityEngine
         public Vector2 mainTextureOffset;
 
         internal Material() { }
-
-        public Material(Material source)
-        {
-            mainTextureScale = source.mainTextureScale;
-            mainTextureOffset = source.mainTextureOffset;
-            offsets = new Dictionary<string, Vector2>(source.offsets);
-            vectors = new Dictionary<string, Vector4>(source.vectors);
-        }
 
         public void SetTextureOffset(string name, Vector2 value) { offsets[name] = value; }
         public void SetVector(string name, Vector4 value) { vectors[name] = value; }
@@ -349,21 +338,17 @@ namespace UnityEngine
     public enum NetworkReachability
     {
         NotReachable,
-        ReachableViaCarrierDataNetwork,
         ReachableViaLocalAreaNetwork
     }
 
     public static class Application
     {
-        internal static NetworkReachability reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-
         public static string version { get { return "1.0.0"; } }
-        public static NetworkReachability internetReachability { get { return reachability; } }
+        public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
     }
 
     public enum KeyCode
     {
-        None = 0,
         Escape = 27
     }
 
