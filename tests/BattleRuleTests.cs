@@ -186,10 +186,7 @@ public class BattleRuleTests : BattleTestBase
         Place(-200f, 200f);
         player.KI = 80f;
         npc.KI = 80f;
-        Host.SetButton(Hidden.Charge, true);
-        Host.Step();
-        Tap(Hidden.Ki);
-        Host.SetButton(Hidden.Charge, false);
+        ChargedTap(Hidden.Ki);
         npc.ChangeState(npc.ultimateMoveState);
         GameObject pushButton = SingletonMono<InGameGUI>.Instance.pushBtn;
         Assert.True(Until(() => pushButton.activeSelf, 100));

@@ -40,6 +40,17 @@ public abstract class BattleTestBase
         Host.Step(frames);
     }
 
+    /// <summary>
+    /// Taps the button with charge held, as the super push, the ultimate and the counter are made.
+    /// </summary>
+    protected static void ChargedTap(string button)
+    {
+        Host.SetButton(Hidden.Charge, true);
+        Host.Step();
+        Tap(button);
+        Host.SetButton(Hidden.Charge, false);
+    }
+
     protected static bool Until(Func<bool> condition, int limit = 200)
     {
         return Scenes.StepUntil(condition, limit);
@@ -219,10 +230,7 @@ public class BattleTests : BattleTestBase
     {
         Start(GameMode.NORMAL);
         Place(0f, 100f);
-        Host.SetButton(Hidden.Charge, true);
-        Host.Step();
-        Tap(Hidden.Attack);
-        Host.SetButton(Hidden.Charge, false);
+        ChargedTap(Hidden.Attack);
         Assert.Equal((StateID.SuperMoveStateID, AnimationIndex.SUPER_ATK_DASH), (player.stateID, player.animator.state));
         float x = player.transform.position.x;
         Host.Step();
@@ -239,10 +247,7 @@ public class BattleTests : BattleTestBase
         npc.blockState.SetBlockTime(5f);
         Place(0f, 300f, npc.blockState);
         player.KI = 80f;
-        Host.SetButton(Hidden.Charge, true);
-        Host.Step();
-        Tap(Hidden.Ki);
-        Host.SetButton(Hidden.Charge, false);
+        ChargedTap(Hidden.Ki);
         Assert.Equal((StateID.UltimateMoveStateID, 20f), (player.stateID, player.KI));
         Assert.True(Until(() => Spawned("UltimatePrepareFx") == 2 && Spawned("UltimateAuraFx") == 1, 30));
         Assert.True(Until(() => Spawned("FingerBeam") == 1, 30));
@@ -265,10 +270,7 @@ public class BattleTests : BattleTestBase
         Assert.Equal(StateID.IdleStateID, player.stateID);
 
         // A hard hit, here the super push, leaves the foe open.
-        Host.SetButton(Hidden.Charge, true);
-        Host.Step();
-        Tap(Hidden.Attack);
-        Host.SetButton(Hidden.Charge, false);
+        ChargedTap(Hidden.Attack);
         Assert.True(Until(() => player.stateID == StateID.IdleStateID, 40));
         Assert.Equal(StateID.HitHardStateID, npc.stateID);
         int hp = npc.HP;
@@ -289,10 +291,7 @@ public class BattleTests : BattleTestBase
         Assert.True(Until(() => player.stateID == StateID.IdleStateID && npc.stateID != StateID.HitHardStateID, 100));
         Place(0f, 300f, npc.chargeEnergyState);
         player.KI = 80f;
-        Host.SetButton(Hidden.Charge, true);
-        Host.Step();
-        Tap(Hidden.Ki);
-        Host.SetButton(Hidden.Charge, false);
+        ChargedTap(Hidden.Ki);
         Host.Seed(2);
         Host.Step();
         Assert.Equal(StateID.DashStateID, npc.stateID);
@@ -306,10 +305,7 @@ public class BattleTests : BattleTestBase
     {
         Start(GameMode.NORMAL);
         Place(0f, 60f);
-        Host.SetButton(Hidden.Charge, true);
-        Host.Step();
-        Tap(Hidden.BlockPress);
-        Host.SetButton(Hidden.Charge, false);
+        ChargedTap(Hidden.BlockPress);
         Assert.Equal((StateID.CounterStateID, AnimationIndex.COUNTER_PREPARE), (player.stateID, player.animator.state));
         npc.ChangeState(npc.atkComboState[0]);
         Assert.True(Until(() => npc.stateID == StateID.HitHardStateID, 20));
