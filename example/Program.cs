@@ -30,7 +30,7 @@ public static class Program
                     Console.WriteLine("unknown command: " + line);
                 }
             }
-            catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException)
+            catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentException)
             {
                 Console.WriteLine("missing or wrong value: " + line);
             }
