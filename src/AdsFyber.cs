@@ -206,18 +206,18 @@ public class AdsFyber : Singleton<AdsFyber>
     private void OnAdFinished(AdResult message)
     {
         var returnvid = AdsManager.AdsVideoEndError.UserCancel;
-        if (message.Status != AdStatus.OK)
+        if (message.Status != AdStatus.OK && message.AdFormat != AdFormat.REWARDED_VIDEO)
         {
             return;
         }
 
-        // Only OK results reach here. Any other status leaves the reward callback pending.
+        // A rewarded video reports back whatever its status, so its callback never stays pending.
         switch (message.AdFormat)
         {
             case AdFormat.REWARDED_VIDEO:
-                // The reward counts only when the plugin message equals this exact string; any
-                // other message reports UserCancel.
-                if (message.Message == Obfuscator.DecryptReferenceType.DecryptStringFromBytesReferenceMethod("154,96,245,165,239,11,102,74,19,177,120,113,120,124,11,60,206,10,102,181,162,108,215,56,219,84,20,19,176,247,54,162,89,140,107,52,13,149,204,220,43,223,80,90,93,145,170,165,200,219,78,93,144,192,250,221,68,242,226,95,114,239,18,89,33,250,105,125,219,74,17,103,151,26,159,87,48,93,59,180,107,189,113,53,162,18,150,228,109,243,111,31,12,43,79,112,239,103,234,100,170,53,61,100,165,14,30,138,85,253,7,151,97,91,97,249,106,123,51,241,104,120,221,105,61,92,46,46", true))
+                // The reward counts only for an OK result whose plugin message equals this exact
+                // string; anything else reports UserCancel.
+                if (message.Status == AdStatus.OK && message.Message == Obfuscator.DecryptReferenceType.DecryptStringFromBytesReferenceMethod("154,96,245,165,239,11,102,74,19,177,120,113,120,124,11,60,206,10,102,181,162,108,215,56,219,84,20,19,176,247,54,162,89,140,107,52,13,149,204,220,43,223,80,90,93,145,170,165,200,219,78,93,144,192,250,221,68,242,226,95,114,239,18,89,33,250,105,125,219,74,17,103,151,26,159,87,48,93,59,180,107,189,113,53,162,18,150,228,109,243,111,31,12,43,79,112,239,103,234,100,170,53,61,100,165,14,30,138,85,253,7,151,97,91,97,249,106,123,51,241,104,120,221,105,61,92,46,46", true))
                 {
                     returnvid = AdsManager.AdsVideoEndError.None;
                 }

@@ -31,17 +31,9 @@ public class AdsManager : SingletonMono<AdsManager>
     {
         AdsFyber.Instance.Init(available => { }, available =>
         {
-            if (OnOfferRewardAvaiable == null)
+            if (OnOfferRewardAvaiable != null)
             {
-                return;
-            }
-            foreach (Action<bool> listener in OnOfferRewardAvaiable.GetInvocationList())
-            {
-                // A menu of an earlier scene load is gone: only the live ones are told.
-                if (!(listener.Target is UnityEngine.Object view) || view != null)
-                {
-                    listener(available);
-                }
+                OnOfferRewardAvaiable(available);
             }
         });
     }

@@ -57,7 +57,8 @@ public class MenuView : View
         OBJ_OFFER_WALL_NOTE.SetActive(false);
         // The note starts hidden and is shown or hidden whenever the ads manager reports offer
         // reward availability.
-        SingletonMono<AdsManager>.Instance.OnOfferRewardAvaiable += (bool avaiable) => { OBJ_OFFER_WALL_NOTE.SetActive(avaiable); };
+        SingletonMono<AdsManager>.Instance.OnOfferRewardAvaiable -= ShowOfferWallNote;
+        SingletonMono<AdsManager>.Instance.OnOfferRewardAvaiable += ShowOfferWallNote;
         isOpenDailySpinView = false;
 
         Refresh();
@@ -393,11 +394,23 @@ public class MenuView : View
         return String.Format(Obfuscator.DecryptReferenceType.DecryptStringFromBytesReferenceMethod("29,36,57,221,127,202,59,114,78,67,181,87,100,119,49,241,254,142,248,214,56,90,133,216,219,206,104,226,64,7,93,88,29,175,140,229,79,220,11,198,254,77,254,42,99,251,69,13,195,212,132,146,102,169,77,173,200,29,117,198,183,13,140,231,107,80,254,217,137,223,96,119,144,175,87,90,124,66,65,119,1,175,29,238,131,157,63,80,134,188,63,77,118,19,216,209,183,87,168,135,187,74,102,34,191,159,10,116,173,119,119,180,89,248,71,187,191,7,64,21,62,2,231,111,25,124,104,108", true), hours, minutes, seconds);
     }
     
+    void ShowOfferWallNote(bool avaiable)
+    {
+        OBJ_OFFER_WALL_NOTE.SetActive(avaiable);
+    }
+
+    void OnDestroy()
+    {
+        if (SingletonMono<AdsManager>.IsInstanceValid())
+        {
+            SingletonMono<AdsManager>.Instance.OnOfferRewardAvaiable -= ShowOfferWallNote;
+        }
+    }
+
     void Update()
     {
-        // GetKey is true on every frame while Escape is held, so Show is called on each of those
-        // frames.
-        if(Input.GetKey(KeyCode.Escape))
+        // Only the frame Escape goes down shows the dialog, not every frame it is held.
+        if(Input.GetKeyDown(KeyCode.Escape))
         {
             DialogManager.Show(DialogIndex.ExitGameDialog);
         }

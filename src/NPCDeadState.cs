@@ -21,10 +21,14 @@ public class NPCDeadState : BasicState
             //xử lý rơi
             _velocity.y -= gravity * Time.deltaTime;
             // Gravity adds 900 per second of downward speed. Horizontal speed decays by 300 per
-            // second, and only while it is positive.
+            // second toward 0, whichever way the knock-back goes.
             if (_velocity.x > 0f)
             {
                 _velocity.x = _velocity.x - friction * Time.deltaTime;
+            }
+            else if (_velocity.x < -friction * Time.deltaTime)
+            {
+                _velocity.x = _velocity.x + friction * Time.deltaTime;
             }
             else
             {

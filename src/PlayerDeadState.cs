@@ -55,6 +55,10 @@ public class PlayerDeadState : BasicState
             {
                 _velocity.x -= friction * Time.deltaTime;
             }
+            else if (_velocity.x < -friction * Time.deltaTime)
+            {
+                _velocity.x += friction * Time.deltaTime;
+            }
             else
             {
                 _velocity.x = 0;

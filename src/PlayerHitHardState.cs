@@ -28,6 +28,8 @@ public class PlayerHitHardState : BasicState
     }
     public override void ReloadState(ReloadStateParam reloadData = null)
     {
+        // A new knockback opens the dash-attack window again, even after a landing closed it.
+        _parent.canBeDashAtk = true;
         _parent.ForceFacingEnemy();
         _parent.ghostEffect.RunGhostFx(_parent.currentPowerData.ghostColor);
         _parent.animator.Play(AnimationIndex.HIT_HARD);

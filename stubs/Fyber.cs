@@ -1,7 +1,8 @@
 // Stand-in for the Fyber ad SDK (FyberPlugin), an ad service that is not rebuilt. A request is
 // answered through FyberCallback on a later frame with an ad of that format; starting an ad
-// reports it started, then finished with the closing message the host set; a currency request
-// answers with the response the host queued, or with VirtualCurrencyError when none is queued.
+// reports it started, then finished with the status and closing message the host set; a
+// currency request answers with the response the host queued, or with VirtualCurrencyError when
+// none is queued.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -43,6 +44,7 @@ namespace FyberPlugin
     {
         internal static readonly Queue<VirtualCurrencyResponse> currency = new Queue<VirtualCurrencyResponse>();
         internal static string finishedMessage;
+        internal static AdStatus finishedStatus;
 
         public static event Action<Ad> AdAvailable;
         public static event Action<AdFormat> AdNotAvailable;
@@ -69,7 +71,7 @@ namespace FyberPlugin
             Later(() =>
             {
                 AdStarted?.Invoke(ad);
-                Later(() => AdFinished?.Invoke(new AdResult(AdStatus.OK, finishedMessage, ad.AdFormat)));
+                Later(() => AdFinished?.Invoke(new AdResult(finishedStatus, finishedMessage, ad.AdFormat)));
             });
         }
 

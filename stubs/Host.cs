@@ -75,8 +75,12 @@ namespace StandIn
         public static void Seed(int seed) { UnityEngine.Random.rng = new System.Random(seed); }
         public static void ReportInjection() { InjectionDetector.detected?.Invoke(); }
 
-        /// <summary>Sets the message the ad service closes an ad watched to the end with.</summary>
-        public static void SetAdFinishedMessage(string message) { FyberCallback.finishedMessage = message; }
+        /// <summary>Sets the message and status the ad service closes an ad with: OK for one watched to the end.</summary>
+        public static void SetAdFinishedMessage(string message, AdStatus status = AdStatus.OK)
+        {
+            FyberCallback.finishedMessage = message;
+            FyberCallback.finishedStatus = status;
+        }
 
         public static void QueueCurrencyResponse(double coins, string transactionId)
         {

@@ -232,12 +232,23 @@ public class BattleRuleTests : BattleTestBase
         Assert.True(Until(() => npc.animator.state == AnimationIndex.DEAD, 10));
         Assert.False(npc.canBeDashAtk);
         Assert.True(Sound(npc, SoundIndex.GROUND_SMASH).playing);
+        // The player knocked down, then hit hard again, is open to a dash once more.
+        Place(0f, 0f);
+        npc.transform.position = new Vector3(0f, 0f, 0f);
+        player.transform.position = new Vector3(0f, map.ground + 10f, 0f);
+        player.OnGetHit(hard, player.transform.position);
+        Assert.True(Until(() => player.animator.state == AnimationIndex.DEAD, 10));
+        player.OnGetHit(hard, player.transform.position);
+        Assert.True(player.canBeDashAtk);
 
-        Place(0f, 60f);
-        npc.transform.position = new Vector3(60f, 0f, 0f);
+        // Killed in the air facing right, it is knocked back to the left as it falls.
+        Place(60f, 0f);
+        npc.transform.position = new Vector3(0f, 0f, 0f);
+        npc.UpdateFacingEnemy();
         npc.HP = 0;
         Assert.Equal(AnimationIndex.FALL, npc.animator.state);
         Host.Step(5);
+        Assert.True(npc.transform.position.x < 0f);
         InGameGUI gui = SingletonMono<InGameGUI>.Instance;
         Assert.False(gui.winPanel.activeSelf);
         Assert.True(Until(() => npc.moveHandler.isGrounded, 60));

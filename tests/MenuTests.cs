@@ -189,6 +189,13 @@ public class MenuTests
         Host.Step(3);
         Assert.Equal(new[] { AdsManager.AdsVideoEndError.None }, results);
         Assert.True(ads.IsVideoAvaiable());
+        // A video that ends in an error reports back all the same, and the next one loads.
+        Host.SetAdFinishedMessage(Hidden.VideoFinished, AdStatus.Error);
+        Assert.True(ads.PlayRewardVideo(results.Add));
+        Host.Step(3);
+        Assert.Equal(AdsManager.AdsVideoEndError.UserCancel, results[1]);
+        Assert.True(ads.IsVideoAvaiable());
+        Host.SetAdFinishedMessage(Hidden.VideoFinished);
 
         Assert.True(Scenes.StepUntil(ads.IsInterstitialAvaiable, 3000));
         Assert.True(ads.ShowInterstitial());

@@ -356,13 +356,14 @@ namespace UnityEngine
     public static class Input
     {
         internal static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
+        static readonly HashSet<KeyCode> keysLastFrame = new HashSet<KeyCode>();
         internal static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
         internal static readonly HashSet<string> held = new HashSet<string>();
         internal static readonly HashSet<string> taps = new HashSet<string>();
         static readonly HashSet<string> heldLastFrame = new HashSet<string>();
         internal static readonly HashSet<string> down = new HashSet<string>();
 
-        public static bool GetKey(KeyCode key) { return keys.Contains(key); }
+        public static bool GetKeyDown(KeyCode key) { return keys.Contains(key) && !keysLastFrame.Contains(key); }
 
         internal static void BeginFrame()
         {
@@ -377,6 +378,8 @@ namespace UnityEngine
         {
             heldLastFrame.Clear();
             heldLastFrame.UnionWith(held);
+            keysLastFrame.Clear();
+            keysLastFrame.UnionWith(keys);
             taps.Clear();
         }
 
@@ -385,6 +388,7 @@ namespace UnityEngine
         internal static void Reset()
         {
             keys.Clear();
+            keysLastFrame.Clear();
             axes.Clear();
             held.Clear();
             taps.Clear();
