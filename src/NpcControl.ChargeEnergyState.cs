@@ -13,26 +13,30 @@ public class NpcChargeState : NpcBaseState {
     float waitTime;
     bool isMaxKi;
 
+    public NpcChargeState(NpcControl fighter) {
+        _stateID = StateID.ChargeEnergyStateID;
+        _parent = fighter;
+    }
+
     public override void EnterState() {
-        while (true) {
-            do {
-                isMaxKi = false;
-            } while (_parent.KI < _parent.currentPowerData.maxKI || !_parent.isMaxPowerLevel);
+        isMaxKi = false;
+        if (_parent.KI >= _parent.currentPowerData.maxKI && _parent.isMaxPowerLevel) {
             isMaxKi = true;
             _parent.animator.Play(AnimationIndex.IDLE);
         }
     }
 
     public override void ExcuseState() {
-        while (true) {
-            do {
-            } while (isMaxKi || isActiveCharge || waitTime >= -1271f);
-            isActiveCharge = true;
+        if (!isMaxKi && !isActiveCharge) {
+            // The charge starts once the wait has run out.
+            if (waitTime < 0f) {
+                isActiveCharge = true;
 
-            SingletonMono<CameraFxHandle>.Instance.ShakeNormal();
-            _parent.animator.Play(AnimationIndex.CHARGE);
-            _parent.effectSpam.ShowAuraTranform(false, Color.white);
-            _parent.effectSpam.ShowAura(true, _parent.moveHandler.isGrounded, _parent.currentPowerData.kiColor);
+                SingletonMono<CameraFxHandle>.Instance.ShakeNormal();
+                _parent.animator.Play(AnimationIndex.CHARGE);
+                _parent.effectSpam.ShowAuraTranform(false, Color.white);
+                _parent.effectSpam.ShowAura(true, _parent.moveHandler.isGrounded, _parent.currentPowerData.kiColor);
+            }
             waitTime -= Time.deltaTime;
         }
     }

@@ -22,6 +22,11 @@ public class NpcCounterState : NpcBaseState {
     int spawnProjectileIndex;
     int spawnFXIndex;
 
+    public NpcCounterState(NpcControl fighter) {
+        _stateID = StateID.CounterStateID;
+        _parent = fighter;
+    }
+
     /// <summary>
     /// Switches from the prepare pose to the active counter. The ghost trail started in EnterState
     /// is stopped at this point.
@@ -53,9 +58,7 @@ public class NpcCounterState : NpcBaseState {
     }
 
     public override void CheckNextState() {
-        while (true) {
-            do {
-            } while (!counterActive || _runStateTime <= stateData.counterTime);
+        if (counterActive && _runStateTime > stateData.counterTime) {
             _parent.aiControl.CounterThinging();
         }
     }
@@ -98,10 +101,13 @@ public class NpcCounterState : NpcBaseState {
     }
 
     void AddPrefabs() {
-        while (true) {
-            int num = stateData.particleFx.Length;
-            int i = 0;
-            continue;
+        int num = stateData.particleFx.Length;
+        for (int i = 0; i < num; i++) {
+            _parent.effectSpam.AddNewPrefab(stateData.particleFx[i].prefab, 1, 5);
+        }
+        num = stateData.projectile.Length;
+        for (int i = 0; i < num; i++) {
+            _parent.effectSpam.AddNewPrefab(stateData.projectile[i].prefab, 1, 5);
         }
     }
 }

@@ -9,6 +9,11 @@ public class NpcDashState : NpcBaseState {
     float _runStateTime;
     bool isAtk;
 
+    public NpcDashState(NpcControl fighter) {
+        _stateID = StateID.DashStateID;
+        _parent = fighter;
+    }
+
     /// <summary>
     /// Runs the same steps as EnterState, so each call restarts the dash and charges kiCost again.
     /// </summary>
@@ -21,7 +26,8 @@ public class NpcDashState : NpcBaseState {
     }
 
     public override bool CanEnterState() {
-        while (!_parent._oppenent.canBeDashAtk || _parent.KI < stateData.kiCost) {
+        if (!_parent._oppenent.canBeDashAtk || _parent.KI < stateData.kiCost) {
+            return false;
         }
         return true;
     }
@@ -31,9 +37,7 @@ public class NpcDashState : NpcBaseState {
     }
 
     public override void CheckNextState() {
-        while (true) {
-            do {
-            } while (_runStateTime <= stateData.endTime);
+        if (_runStateTime > stateData.endTime) {
             _parent.aiControl.EndCurrentTask();
         }
     }

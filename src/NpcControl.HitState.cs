@@ -13,41 +13,39 @@ public class NpcHitNormalState : NpcBaseState {
     float _runStateTime;
     float _hitSpeed;
 
+    public NpcHitNormalState(NpcControl fighter) {
+        _stateID = StateID.HitNormalStateID;
+        _parent = fighter;
+    }
+
     public override void EnterState() {
-        while (true) {
-            do {
-                _parent.ForceFacingEnemy();
-            } while (hitData.hitDirection != HitDirection.Vertical);
+        _parent.ForceFacingEnemy();
+        if (hitData.hitDirection == HitDirection.Vertical) {
             _parent.animator.Play(AnimationIndex.HIT_NORMAL_0);
         }
     }
 
     public override void ExcuseState() {
-        while (true) {
-            do {
-                do {
-                } while (_runStateTime >= hitData.moveTime);
-                _parent.moveHandler.move(hitDirection * _hitSpeed * Time.deltaTime);
-            } while (_hitSpeed <= 280f);
-            // Friction is scaled by the current speed, so the speed decays in proportion. With
-            // friction 2 and a 0.1 s frame, the speed drops by 20% in that frame.
-            _hitSpeed -= hitData.friction * _hitSpeed * Time.deltaTime;
+        if (_runStateTime < hitData.moveTime) {
+            _parent.moveHandler.move(hitDirection * _hitSpeed * Time.deltaTime);
+            if (_hitSpeed > 0f) {
+                // Friction is scaled by the current speed, so the speed decays in proportion. With
+                // friction 2 and a 0.1 s frame, the speed drops by 20% in that frame.
+                _hitSpeed -= hitData.friction * _hitSpeed * Time.deltaTime;
+            }
         }
+        _runStateTime += Time.deltaTime;
     }
 
     public override void ReloadState(ReloadStateParam reloadData = null) {
-        while (true) {
-            do {
-                _parent.ForceFacingEnemy();
-            } while (hitData.hitDirection != HitDirection.Vertical);
+        _parent.ForceFacingEnemy();
+        if (hitData.hitDirection == HitDirection.Vertical) {
             _parent.animator.Play(AnimationIndex.HIT_NORMAL_0);
         }
     }
 
     public override void CheckNextState() {
-        while (true) {
-            do {
-            } while (!_parent.isDead);
+        if (_parent.isDead) {
             _parent.ChangeState(_parent.deadState);
         }
     }
@@ -73,6 +71,11 @@ public class NpcHitHardState : NpcBaseState {
 
     float _runStateTime;
     float _hitSpeed;
+
+    public NpcHitHardState(NpcControl fighter) {
+        _stateID = StateID.HitHardStateID;
+        _parent = fighter;
+    }
 
     public override void EnterState() {
         // The opponent's dash CanEnterState reads this flag. ExitState clears it again.
@@ -109,9 +112,7 @@ public class NpcHitHardState : NpcBaseState {
     }
 
     public override void CheckNextState() {
-        while (true) {
-            do {
-            } while (!_parent.isDead);
+        if (_parent.isDead) {
             _parent.ChangeState(_parent.deadState);
         }
     }

@@ -8,6 +8,11 @@ public class NpcIdleState : NpcBaseState {
 
     NpcControl _parent;
 
+    public NpcIdleState(NpcControl fighter) {
+        _stateID = StateID.IdleStateID;
+        _parent = fighter;
+    }
+
     public override void ExitState() {
         
     }

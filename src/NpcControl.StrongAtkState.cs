@@ -18,6 +18,11 @@ public class NpcSuperMoveState : NpcBaseState {
 
     SuperMoveData stateData;
 
+    public NpcSuperMoveState(NpcControl fighter) {
+        _stateID = StateID.SuperMoveStateID;
+        _parent = fighter;
+    }
+
     /// <summary>
     /// The push starts at spdMax. The attack direction is fixed at entry.
     /// </summary>
@@ -50,9 +55,7 @@ public class NpcSuperMoveState : NpcBaseState {
     }
 
     public override void CheckNextState() {
-        while (true) {
-            do {
-            } while (!_isHitOP || _runStateTime <= stateData.endAtkTime);
+        if (_isHitOP && _runStateTime > stateData.endAtkTime) {
             _parent.aiControl.StrongAtkThinging();
         }
     }

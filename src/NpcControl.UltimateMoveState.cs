@@ -27,12 +27,23 @@ public class NpcUltimateState : NpcBaseState {
 
     BaseSkill superSkill;
 
+    public NpcUltimateState(NpcControl fighter) {
+        _stateID = StateID.UltimateMoveStateID;
+        _parent = fighter;
+        prepareFxSpawn = new List<Transform>();
+        auraFxSpawn = new List<Transform>();
+    }
+
     void AddPrefabs() {
-        while (true) {
-            int num = stateData.prepareFx.Length;
-            int i = 0;
-            continue;
+        int num = stateData.prepareFx.Length;
+        for (int i = 0; i < num; i++) {
+            _parent.effectSpam.AddNewPrefab(stateData.prepareFx[i].prefab, 1, 5);
         }
+        num = stateData.auraFx.Length;
+        for (int i = 0; i < num; i++) {
+            _parent.effectSpam.AddNewPrefab(stateData.auraFx[i].prefab, 1, 5);
+        }
+        _parent.effectSpam.AddNewPrefab(stateData.projectile.prefab, 1, 1);
     }
 
     public override void LoadData() {
@@ -61,10 +72,9 @@ public class NpcUltimateState : NpcBaseState {
     }
 
     public override void CheckNextState() {
-        while (hitUltimateMove || _runStateTime <= stateData.endTime) {
+        if (!hitUltimateMove && _runStateTime > stateData.endTime) {
+            _parent.ChangeState(_parent.idleState);
         }
-
-        _parent.ChangeState(_parent.idleState);
     }
 
     /// <summary>
@@ -72,65 +82,62 @@ public class NpcUltimateState : NpcBaseState {
     /// lists so nothing is left on screen.
     /// </summary>
     public override void ExitState() {
-        do {
-            do {
-                _parent.canBeDashAtk = false;
-                _parent.aiControl.CompleteTask();
-            } while (auraFxSpawn.Count <= 0);
+        _parent.canBeDashAtk = false;
+        _parent.aiControl.CompleteTask();
+        if (auraFxSpawn.Count > 0) {
             _parent.effectSpam.DespawnPrefabs(auraFxSpawn);
             auraFxSpawn.Clear();
-        } while (prepareFxSpawn.Count <= 0);
+        }
 
-        _parent.effectSpam.DespawnPrefabs(prepareFxSpawn);
-        prepareFxSpawn.Clear();
+        if (prepareFxSpawn.Count > 0) {
+            _parent.effectSpam.DespawnPrefabs(prepareFxSpawn);
+            prepareFxSpawn.Clear();
+        }
     }
 
     public override bool CanEnterState() {
-        while (_parent.KI < stateData.kiCost) {
+        if (_parent.KI < stateData.kiCost) {
+            return false;
         }
         return true;
     }
 
     void SpawnAuraEffect(int _index) {
-        Transform item;
-        do {
-            item = _parent.effectSpam.SpawnPrefab(stateData.auraFx[_index].prefab);
-            item.position = _parent.CalculatorSpawnPosition(stateData.auraFx[_index].offset);
-            item.right = atkDirection;
-        } while (stateData.auraFx[_index].isAutoDestroy);
+        Transform item = _parent.effectSpam.SpawnPrefab(stateData.auraFx[_index].prefab);
+        item.position = _parent.CalculatorSpawnPosition(stateData.auraFx[_index].offset);
+        item.right = atkDirection;
         // Effects stored in auraFxSpawn are despawned in ExitState.
-        auraFxSpawn.Add(item);
-    }
-
-    public override void ReloadState(ReloadStateParam reloadData) {
-        while (true) {
-            do {
-            } while (reloadData == null);
-
-            // reloadData must be a SuperSkillReloadParam. For any other type, as gives null and
-            // reading isLosehitFight then throws.
-            SuperSkillReloadParam param = reloadData as SuperSkillReloadParam;
-            if (!param.isLosehitFight) {
-                break;
-            }
-
-            // When the push contest is lost, the push button is hidden and the fighter takes the
-            // ULTIMATE_MOVE_LOSE_HARD hit.
-            SingletonMono<InGameGUI>.Instance.pushBtn.SetActive(false);
-            _parent.OnGetHit(_parent.GetHitData(HitDataIndexName.ULTIMATE_MOVE_LOSE_HARD), Vector3.zero);
-
+        if (!stateData.auraFx[_index].isAutoDestroy) {
+            auraFxSpawn.Add(item);
         }
     }
 
+    public override void ReloadState(ReloadStateParam reloadData) {
+        if (reloadData == null) {
+            return;
+        }
+
+        // reloadData must be a SuperSkillReloadParam. For any other type, as gives null and
+        // reading isLosehitFight then throws.
+        SuperSkillReloadParam param = reloadData as SuperSkillReloadParam;
+        if (!param.isLosehitFight) {
+            return;
+        }
+
+        // When the push contest is lost, the push button is hidden and the fighter takes the
+        // ULTIMATE_MOVE_LOSE_HARD hit.
+        SingletonMono<InGameGUI>.Instance.pushBtn.SetActive(false);
+        _parent.OnGetHit(_parent.GetHitData(HitDataIndexName.ULTIMATE_MOVE_LOSE_HARD), Vector3.zero);
+    }
+
     void SpawnPrepareEffect(int _index) {
-        Transform item;
-        do {
-            item = _parent.effectSpam.SpawnPrefab(stateData.prepareFx[_index].prefab);
-            item.position = _parent.CalculatorSpawnPosition(stateData.prepareFx[_index].offset);
-            item.right = atkDirection;
-        } while (stateData.prepareFx[_index].isAutoDestroy);
+        Transform item = _parent.effectSpam.SpawnPrefab(stateData.prepareFx[_index].prefab);
+        item.position = _parent.CalculatorSpawnPosition(stateData.prepareFx[_index].offset);
+        item.right = atkDirection;
         // Effects stored in prepareFxSpawn are despawned in ExitState.
-        prepareFxSpawn.Add(item);
+        if (!stateData.prepareFx[_index].isAutoDestroy) {
+            prepareFxSpawn.Add(item);
+        }
     }
 
 }

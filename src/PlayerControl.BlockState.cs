@@ -8,6 +8,11 @@ public class PlayerBlockState2 : PlayerBaseState {
 
     PlayerControl _parent;
 
+    public PlayerBlockState2(PlayerControl fighter) {
+        _stateID = StateID.BlockStateID;
+        _parent = fighter;
+    }
+
     /// <summary>
     /// A reload only re-faces the enemy; the block animation keeps playing.
     /// </summary>
@@ -21,9 +26,9 @@ public class PlayerBlockState2 : PlayerBaseState {
     }
 
     public override void CheckNextState() {
-        while (_parent.inputCtr.blockHold) {
+        if (!_parent.inputCtr.blockHold) {
+            _parent.ChangeState(_parent.idleState);
         }
-        _parent.ChangeState(_parent.idleState);
     }
 
     public override void ExitState() {

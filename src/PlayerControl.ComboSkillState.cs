@@ -21,6 +21,12 @@ public class PlayerAttackState : PlayerBaseState {
 
     Vector2 _atkDirection;
 
+    public PlayerAttackState(PlayerControl fighter, int comboIndex) {
+        _stateID = StateID.AtkComboStateID;
+        _parent = fighter;
+        _comboIndex = comboIndex;
+    }
+
     public override void LoadData() {
         // _comboIndex must be within the bounds of atkData.
         stateData = _parent.currentPowerData.atkData[_comboIndex];
@@ -36,9 +42,9 @@ public class PlayerAttackState : PlayerBaseState {
     }
 
     public override void ExitState() {
-        do {
-        } while (!_isHitOP || _parent.KI >= _parent.currentPowerData.maxKI);
-        _parent.RecoveryKI();
+        if (_isHitOP && _parent.KI < _parent.currentPowerData.maxKI) {
+            _parent.RecoveryKI();
+        }
         _parent.ghostEffect.StopGhostFx();
     }
 }

@@ -22,6 +22,11 @@ public class PlayerCounterState2 : PlayerBaseState {
     int spawnProjectileIndex;
     int spawnFXIndex;
 
+    public PlayerCounterState2(PlayerControl fighter) {
+        _stateID = StateID.CounterStateID;
+        _parent = fighter;
+    }
+
     /// <summary>
     /// canCounterAtk is set in EnterState and must be cleared here, or the player could still
     /// counter after leaving this state.
@@ -44,9 +49,7 @@ public class PlayerCounterState2 : PlayerBaseState {
     }
 
     public override void CheckNextState() {
-        while (true) {
-            do {
-            } while (!counterActive || _runStateTime <= stateData.counterTime);
+        if (counterActive && _runStateTime > stateData.counterTime) {
             _parent.ChangeState(_parent.idleState);
         }
     }
@@ -71,10 +74,13 @@ public class PlayerCounterState2 : PlayerBaseState {
     }
 
     void AddPrefabs() {
-        while (true) {
-            int num = stateData.particleFx.Length;
-            int i = 0;
-            continue;
+        int num = stateData.particleFx.Length;
+        for (int i = 0; i < num; i++) {
+            _parent.effectSpam.AddNewPrefab(stateData.particleFx[i].prefab, 1, 5);
+        }
+        num = stateData.projectile.Length;
+        for (int i = 0; i < num; i++) {
+            _parent.effectSpam.AddNewPrefab(stateData.projectile[i].prefab, 1, 5);
         }
     }
 

@@ -11,21 +11,25 @@ public class PlayerDashState2 : PlayerBaseState {
 
     bool isAtk;
 
+    public PlayerDashState2(PlayerControl fighter) {
+        _stateID = StateID.DashStateID;
+        _parent = fighter;
+    }
+
 
     public override void LoadData() {
         stateData = _parent.currentPowerData.dashStateData;
     }
 
     public override void CheckNextState() {
-        while (true) {
-            do {
-            } while (_runStateTime <= stateData.endTime);
+        if (_runStateTime > stateData.endTime) {
             _parent.ChangeState(_parent.idleState);
         }
     }
 
-    public override bool CanEnterState() { 
-        while (!_parent._oppenent.canBeDashAtk || _parent.KI < stateData.kiCost) {
+    public override bool CanEnterState() {
+        if (!_parent._oppenent.canBeDashAtk || _parent.KI < stateData.kiCost) {
+            return false;
         }
         return true;
     }

@@ -15,6 +15,11 @@ public class PlayerHitHardState2 : PlayerBaseState {
 
     float _hitSpeed;
 
+    public PlayerHitHardState2(PlayerControl fighter) {
+        _stateID = StateID.HitHardStateID;
+        _parent = fighter;
+    }
+
     public override void EnterState() {
         // The opponent's dash CanEnterState reads this flag. ExitState clears it again.
         _parent.canBeDashAtk = true;
@@ -57,9 +62,7 @@ public class PlayerHitHardState2 : PlayerBaseState {
     }
 
     public override void CheckNextState() {
-        while (true) {
-            do {
-            } while (!_parent.isDead);
+        if (_parent.isDead) {
             _parent.ChangeState(_parent.deadState);
         }
     }
@@ -79,21 +82,22 @@ public class PlayerHitNormalState2 : PlayerBaseState {
 
     float _hitSpeed;
 
+    public PlayerHitNormalState2(PlayerControl fighter) {
+        _stateID = StateID.HitNormalStateID;
+        _parent = fighter;
+    }
+
     public override void EnterState() {
-        while (true) {
-            do {
-                _parent.ghostEffect.SetSprSortingOrder(0);
-                _parent.ForceFacingEnemy();
-            } while (hitData.hitDirection != HitDirection.Vertical);
+        _parent.ghostEffect.SetSprSortingOrder(0);
+        _parent.ForceFacingEnemy();
+        if (hitData.hitDirection == HitDirection.Vertical) {
             _parent.animator.Play(AnimationIndex.HIT_NORMAL_0);
         }
     }
 
     public override void ReloadState(ReloadStateParam reloadData = null) {
-        while (true) {
-            do {
-                _parent.ForceFacingEnemy();
-            } while (hitData.hitDirection != HitDirection.Vertical);
+        _parent.ForceFacingEnemy();
+        if (hitData.hitDirection == HitDirection.Vertical) {
             _parent.animator.Play(AnimationIndex.HIT_NORMAL_0);
         }
     }
@@ -104,23 +108,20 @@ public class PlayerHitNormalState2 : PlayerBaseState {
     }
 
     public override void CheckNextState() {
-        while (true) {
-            do {
-            } while (!_parent.isDead);
+        if (_parent.isDead) {
             _parent.ChangeState(_parent.deadState);
         }
     }
 
     public override void ExcuseState() {
-        while (true) {
-            do {
-                do {
-                } while (_runStateTime >= hitData.moveTime);
-                _parent.moveHandler.move(hitDirection * _hitSpeed * Time.deltaTime);
-            } while (_hitSpeed <= 368f);
-            // Friction is scaled by the current speed, so the decay is proportional. With friction
-            // 2 and a 0.1 s frame, the speed drops by 20%.
-            _hitSpeed -= hitData.friction * _hitSpeed * Time.deltaTime;
+        if (_runStateTime < hitData.moveTime) {
+            _parent.moveHandler.move(hitDirection * _hitSpeed * Time.deltaTime);
+            if (_hitSpeed > 0f) {
+                // Friction is scaled by the current speed, so the decay is proportional. With friction
+                // 2 and a 0.1 s frame, the speed drops by 20%.
+                _hitSpeed -= hitData.friction * _hitSpeed * Time.deltaTime;
+            }
         }
+        _runStateTime += Time.deltaTime;
     }
 }

@@ -7,6 +7,11 @@ public class PlayerIdleState2 : PlayerBaseState {
 
     PlayerControl _parent;
 
+    public PlayerIdleState2(PlayerControl fighter) {
+        _stateID = StateID.IdleStateID;
+        _parent = fighter;
+    }
+
     public override void EnterState() {
         _parent.animator.Play(AnimationIndex.IDLE);
     }
