@@ -80,7 +80,7 @@ public abstract class BattleTestBase
 public class BattleTests : BattleTestBase
 {
     [Fact]
-    public void J1_BattleStart()
+    public void BattleStart()
     {
         Start(GameMode.NORMAL);
         InGameGUI gui = SingletonMono<InGameGUI>.Instance;
@@ -107,7 +107,7 @@ public class BattleTests : BattleTestBase
     }
 
     [Fact]
-    public void J2_PlayerMovement()
+    public void PlayerMovement()
     {
         Start(GameMode.TRANING);
         float x = player.transform.position.x;
@@ -133,7 +133,7 @@ public class BattleTests : BattleTestBase
     }
 
     [Fact]
-    public void J3_AttackCombo()
+    public void AttackCombo()
     {
         Start(GameMode.NORMAL);
         Place(0f, 60f);
@@ -155,7 +155,7 @@ public class BattleTests : BattleTestBase
     }
 
     [Fact]
-    public void J4_Block()
+    public void Block()
     {
         Start(GameMode.NORMAL);
         // The AI, on the move, blocks the player's attack when its roll (10 for seed 2) is under
@@ -178,7 +178,7 @@ public class BattleTests : BattleTestBase
     }
 
     [Fact]
-    public void J5_ChargeAndTransform()
+    public void ChargeAndTransform()
     {
         Start(GameMode.TRANING);
         Host.SetButton(Hidden.Charge, true);
@@ -207,7 +207,7 @@ public class BattleTests : BattleTestBase
     }
 
     [Fact]
-    public void J6_KiBlast()
+    public void KiBlast()
     {
         Start(GameMode.NORMAL);
         Place(0f, 160f);
@@ -226,7 +226,7 @@ public class BattleTests : BattleTestBase
     }
 
     [Fact]
-    public void J7_SuperDashAttack()
+    public void SuperDashAttack()
     {
         Start(GameMode.NORMAL);
         Place(0f, 100f);
@@ -241,7 +241,7 @@ public class BattleTests : BattleTestBase
     }
 
     [Fact]
-    public void J8_Ultimate()
+    public void Ultimate()
     {
         Start(GameMode.NORMAL);
         npc.blockState.SetBlockTime(5f);
@@ -262,7 +262,7 @@ public class BattleTests : BattleTestBase
     }
 
     [Fact]
-    public void J9_TeleportDash()
+    public void TeleportDash()
     {
         Start(GameMode.NORMAL);
         Place(0f, 100f);
@@ -301,7 +301,7 @@ public class BattleTests : BattleTestBase
     }
 
     [Fact]
-    public void J10_Counter()
+    public void Counter()
     {
         Start(GameMode.NORMAL);
         Place(0f, 60f);
@@ -316,7 +316,7 @@ public class BattleTests : BattleTestBase
     }
 
     [Fact]
-    public void J11_AiOpponent()
+    public void AiOpponent()
     {
         Start(GameMode.TRANING);
         Place(0f, 60f, npc.idleState);
@@ -343,7 +343,7 @@ public class BattleTests : BattleTestBase
     }
 
     [Fact]
-    public void J12_DamageKoAndResult()
+    public void DamageKoAndResult()
     {
         Start(GameMode.NORMAL);
         GameManager game = SingletonMono<GameManager>.Instance;
@@ -369,7 +369,7 @@ public class BattleTests : BattleTestBase
     }
 
     [Fact]
-    public void J13_CameraAndEffects()
+    public void CameraAndEffects()
     {
         Start(GameMode.TRANING);
         Transform camera = Camera.main.transform;
@@ -411,7 +411,7 @@ public class BattleTests : BattleTestBase
     }
 
     [Fact]
-    public void J14_Hubs()
+    public void Hubs()
     {
         Start(GameMode.NORMAL);
         InGameGUI gui = SingletonMono<InGameGUI>.Instance;
@@ -434,7 +434,7 @@ public class BattleTests : BattleTestBase
     }
 
     [Fact]
-    public void J15_FighterSounds()
+    public void FighterSounds()
     {
         Start(GameMode.TRANING);
         Place(0f, 60f);

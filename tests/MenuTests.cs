@@ -16,7 +16,7 @@ using Xunit;
 public class MenuTests
 {
     [Fact]
-    public void J16_LoadingScreens()
+    public void LoadingScreens()
     {
         TestGame.Launch();
         GlobalGUI gui = SingletonMono<GlobalGUI>.Instance;
@@ -57,7 +57,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J17_MainMenu()
+    public void MainMenu()
     {
         TestGame.Launch();
         // The menu scene loaded again, as after a battle: the kept managers serve the new menu.
@@ -119,7 +119,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J18_SaveData()
+    public void SaveData()
     {
         TestGame.Launch();
         DataManager data = Data;
@@ -175,7 +175,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J19_Ads()
+    public void Ads()
     {
         TestGame.Launch();
         AdsFyber ads = AdsFyber.Instance;
@@ -215,7 +215,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J20_Analytics()
+    public void Analytics()
     {
         TestGame.Launch();
         Assert.True(FB.IsInitialized);
@@ -229,7 +229,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J21_AntiCheat()
+    public void AntiCheat()
     {
         TestGame.Launch();
         Assert.False(Gui.cheatMask.activeSelf);
@@ -238,7 +238,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J22_PersistentObjects()
+    public void PersistentObjects()
     {
         TestGame.Launch();
         GameObject root = Named(Hidden.KeptObjectName).Single(), manager = Named("GameManager").Single();
@@ -252,7 +252,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J23_PoolDemos()
+    public void PoolDemos()
     {
         TestGame.Launch();
         Host.LoadScene(PoolDemoScene.Creation);
@@ -281,7 +281,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void J24_MenuAudio()
+    public void MenuAudio()
     {
         TestGame.Launch();
         List<AudioSource> sources = SingletonMono<AudioManager>.Instance.gameObject.components.OfType<AudioSource>().ToList();
