@@ -19,8 +19,8 @@ public partial class AIControl : MonoBehaviour
 
     public void CounterThinging()
     {
-        var rate = GetCurrentDistance();
-        if (rate < configAI.melee_range)
+        var distance = GetCurrentDistance();
+        if (distance < configAI.melee_range)
         {
             ChangeTaskIndex(TaskIndex.WantToAtk);
         }
@@ -44,8 +44,8 @@ public partial class AIControl : MonoBehaviour
         {
             npcControl.blockState.SetBlockTime(0.4f);
         }
-        float rate = GetCurrentDistance();
-        if (rate < configAI.melee_range)
+        float distance = GetCurrentDistance();
+        if (distance < configAI.melee_range)
         {
             if (WillActive(configAI.block_counter_rate))
             {
@@ -229,21 +229,21 @@ public partial class AIControl : MonoBehaviour
             }
         }
 
-        var rate = GetCurrentDistance();
-        if (isAlertAtk && rate < configAI.defend_move_range && WillActive(configAI.counter_atk_rate))
+        var distance = GetCurrentDistance();
+        if (isAlertAtk && distance < configAI.defend_move_range && WillActive(configAI.counter_atk_rate))
         {
             npcControl.blockState.SetBlockTime(1f);
             ChangeState(npcControl.blockState);
             return;
         }
 
-        if (isAlertSuperMove && rate < configAI.defend_move_range && WillActive(configAI.counter_strong_atk_rate))
+        if (isAlertSuperMove && distance < configAI.defend_move_range && WillActive(configAI.counter_strong_atk_rate))
         {
             ChangeTaskIndex(TaskIndex.WantToAtk);
             return;
         }
 
-        if (isAlertCounter && rate < configAI.defend_move_range && WillActive(configAI.counter_counter_rate))
+        if (isAlertCounter && distance < configAI.defend_move_range && WillActive(configAI.counter_counter_rate))
         {
             ChangeTaskIndex(TaskIndex.WantToStrongAtk);
             return;
@@ -251,7 +251,7 @@ public partial class AIControl : MonoBehaviour
 
         // Movement is zeroed first so the character does not keep drifting during whatever state
         // comes next.
-        if (rate < configAI.melee_range)
+        if (distance < configAI.melee_range)
         {
             npcControl.moveState.moveDirection = Vector2.zero;
             if (currentTask == TaskIndex.WantToAtk)
@@ -267,7 +267,7 @@ public partial class AIControl : MonoBehaviour
                 EndCurrentTask();
             }
         }
-        else if (rate < configAI.strong_atk_range)
+        else if (distance < configAI.strong_atk_range)
         {
             if (currentTask == TaskIndex.WantToStrongAtk)
             {
@@ -324,27 +324,27 @@ public partial class AIControl : MonoBehaviour
             }
         }
 
-        float rate = GetCurrentDistance();
-        if (isAlertAtk && rate < configAI.defend_move_range && WillActive(configAI.counter_atk_rate))
+        float distance = GetCurrentDistance();
+        if (isAlertAtk && distance < configAI.defend_move_range && WillActive(configAI.counter_atk_rate))
         {
             npcControl.blockState.SetBlockTime(1f);
             ChangeState(npcControl.blockState);
             return;
         }
 
-        if (isAlertSuperMove && rate < configAI.defend_move_range && WillActive(configAI.counter_strong_atk_rate))
+        if (isAlertSuperMove && distance < configAI.defend_move_range && WillActive(configAI.counter_strong_atk_rate))
         {
             ChangeTaskIndex(TaskIndex.WantToAtk);
             return;
         }
 
-        if (isAlertCounter && rate < configAI.defend_move_range && WillActive(configAI.counter_counter_rate))
+        if (isAlertCounter && distance < configAI.defend_move_range && WillActive(configAI.counter_counter_rate))
         {
             ChangeTaskIndex(TaskIndex.WantToStrongAtk);
             return;
         }
 
-        if (rate < configAI.defend_move_range)
+        if (distance < configAI.defend_move_range)
         {
             if (WillActive(configAI.melee_rate))
             {
@@ -387,8 +387,7 @@ public partial class AIControl : MonoBehaviour
     public void InitData()
     {
         trans = transform;
-        var _mapInfo = GameObject.FindGameObjectWithTag(Obfuscator.DecryptReferenceType.DecryptStringFromBytesReferenceMethod("51,77,125,88,37,152,213,22,148,16,1,108,232,72,233,237,109,41,191,215,148,74,123,100,190,220,3,83,127,125,223,36,21,143,67,152,204,206,5,32,60,125,111,17,93,26,33,97,13,154,155,190,17,231,27,168,232,227,171,0,203,191,250,88,25,209,20,96,48,83,27,139,65,159,127,109,254,10,173,22,193,228,32,39,209,232,164,65,36,89,160,183,235,90,254,105,147,163,18,136,105,83,166,28,140,138,151,154,156,65,13,14,131,61,149,145,24,224,62,74,188,164,159,71,181,105,16,164", true));
-        mapInfo = _mapInfo.GetComponent<MapInfo>();
+        mapInfo = GameObject.FindGameObjectWithTag(Obfuscator.DecryptReferenceType.DecryptStringFromBytesReferenceMethod("51,77,125,88,37,152,213,22,148,16,1,108,232,72,233,237,109,41,191,215,148,74,123,100,190,220,3,83,127,125,223,36,21,143,67,152,204,206,5,32,60,125,111,17,93,26,33,97,13,154,155,190,17,231,27,168,232,227,171,0,203,191,250,88,25,209,20,96,48,83,27,139,65,159,127,109,254,10,173,22,193,228,32,39,209,232,164,65,36,89,160,183,235,90,254,105,147,163,18,136,105,83,166,28,140,138,151,154,156,65,13,14,131,61,149,145,24,224,62,74,188,164,159,71,181,105,16,164", true)).GetComponent<MapInfo>();
         npcControl = GetComponentInParent<NpcControl>();
         currentTask = TaskIndex.None;
         var configLevel = SingletonMono<GameManager>.Instance.GetEnemyAILevel();
@@ -432,14 +431,14 @@ public partial class AIControl : MonoBehaviour
 
         // Combo and counter tasks need melee_range and strong attacks need strong_atk_range.
         // Otherwise the character walks in, and moveState takes over the approach.
-        float rate = GetCurrentDistance();
+        float distance = GetCurrentDistance();
         if (currentTask == TaskIndex.WantToTransform || currentTask == TaskIndex.WantToChargeEnergy)
         {
             ChangeState(npcControl.chargeEnergyState);
         }
         else if (currentTask == TaskIndex.WantToAtk)
         {
-            if (rate < configAI.melee_range)
+            if (distance < configAI.melee_range)
             {
                 delayCoroutine = DelayChangeState(npcControl.atkComboState[0], configAI.action_delay);
                 StartCoroutine(delayCoroutine);
@@ -451,7 +450,7 @@ public partial class AIControl : MonoBehaviour
         }
         else if (currentTask == TaskIndex.WantToStrongAtk)
         {
-            if (rate < configAI.strong_atk_range)
+            if (distance < configAI.strong_atk_range)
             {
                 delayCoroutine = DelayChangeState(npcControl.superMoveState, configAI.action_delay);
                 StartCoroutine(delayCoroutine);
@@ -463,7 +462,7 @@ public partial class AIControl : MonoBehaviour
         }
         else if (currentTask == TaskIndex.WantToCounter)
         {
-            if (rate < configAI.melee_range)
+            if (distance < configAI.melee_range)
             {
                 delayCoroutine = DelayChangeState(npcControl.counterState, configAI.action_delay);
                 StartCoroutine(delayCoroutine);

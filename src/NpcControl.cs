@@ -34,7 +34,7 @@ public class NpcControl : BaseCharacter
         idleState = new NPCIdleState(this);
         moveState = new NPCMoveState(this);
         atkComboState = new NPCAtkComboState[6];
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < GameConfig.MAX_ATK_COMBO; i++)
         {
             atkComboState[i] = new NPCAtkComboState(this, i);
         }
@@ -63,7 +63,7 @@ public class NpcControl : BaseCharacter
     { 
         idleState.LoadData();
         moveState.LoadData();
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < GameConfig.MAX_ATK_COMBO; i++)
         {
             atkComboState[i].LoadData();
         }
@@ -210,11 +210,10 @@ public class NpcControl : BaseCharacter
     /// <summary>
     /// set animator
     /// </summary>
-    void SetAnimator(string c)
+    void SetAnimator(string controllerName)
     {
-        string path = string.Format(AssetPath.ANIMATOR_CONTROLLER_FORMAT, c);
-        RuntimeAnimatorController rute = (RuntimeAnimatorController)Resources.Load(path);
-        animator.runtimeAnimatorController = rute;
+        string path = string.Format(AssetPath.ANIMATOR_CONTROLLER_FORMAT, controllerName);
+        animator.runtimeAnimatorController = (RuntimeAnimatorController)Resources.Load(path);
     }
 
     public override void OnResume()
@@ -448,7 +447,7 @@ public class NpcControl : BaseCharacter
         }
         // Damage is scaled by 1.3 when BoostPower is on, then rounded. For example, a hit of 20
         // takes 26 HP.
-        HP = (int)(hpOld - Mathf.RoundToInt(point * boost));
+        HP = hpOld - Mathf.RoundToInt(point * boost);
     }
 
     /// <summary>

@@ -205,11 +205,10 @@ public class PlayerControl : BaseCharacter
     /// <summary>
     /// set animator
     /// </summary>
-    void SetAnimator(string c)
+    void SetAnimator(string controllerName)
     {
-        string path = string.Format(AssetPath.ANIMATOR_CONTROLLER_FORMAT, c);
-        RuntimeAnimatorController rute = (RuntimeAnimatorController)Resources.Load(path);
-        animator.runtimeAnimatorController = rute;
+        string path = string.Format(AssetPath.ANIMATOR_CONTROLLER_FORMAT, controllerName);
+        animator.runtimeAnimatorController = (RuntimeAnimatorController)Resources.Load(path);
     }
 
     public override void OnResume()
@@ -422,7 +421,7 @@ public class PlayerControl : BaseCharacter
         }
         // Damage is scaled by 1.3 when BoostPower is on, then rounded. For example, a hit of 20
         // takes 26 HP.
-        HP = (int)(hpOld - Mathf.RoundToInt(point * boost));
+        HP = hpOld - Mathf.RoundToInt(point * boost);
     }
 
     /// <summary>
