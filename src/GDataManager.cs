@@ -243,7 +243,7 @@ public partial class GameSaveData
         return _diamond;
     }
 
-    public void SetGameDifficultValue(List<string> value)
+    public void SetUnlockCharacterList(List<string> value)
     {
         _unlockCharacter = value;
     }
@@ -438,7 +438,7 @@ public partial class GameSaveData
         _refreshDailyTaskReward = value;
     }
 
-    public int GetDayLoginValue()
+    public int GetLastHeroChoose()
     {
         return _lastHeroChoose;
     }
@@ -528,7 +528,7 @@ public partial class GameSaveData
         _diamond = value;
     }
 
-    public void SetDayLoginValue(int value)
+    public void SetLastHeroChooseValue(int value)
     {
         _lastHeroChoose = value;
     }

@@ -284,7 +284,7 @@ public class MenuView : View
     {
         // 10800 seconds is three hours. Exactly 10800 seconds since lastFreeCasino already counts
         // as ready.
-        if ((DateTimeHelper.GetTimeNow() - SingletonMono<DataManager>.Instance.saveData.lastFreeCasino).TotalSeconds >= 10800)
+        if ((DateTimeHelper.GetTimeNow() - SingletonMono<DataManager>.Instance.saveData.lastFreeCasino).TotalSeconds >= GameConfig.CASINO_TIME_COOLDOWN)
         {
             OBJ_CASINO_NOTE.SetActive(true);
             LBL_CASINO_TIME.text = Obfuscator.DecryptReferenceType.DecryptStringFromBytesReferenceMethod("165,63,1,169,243,242,2,97,254,178,113,35,87,78,195,244,192,127,110,17,78,191,19,184,65,0,227,164,71,249,17,144,113,82,140,187,1,180,244,60,242,61,246,95,220,156,159,39,147,184,172,117,155,242,95,7,63,4,124,175,76,231,232,215,37,64,247,244,100,86,20,179,109,185,142,43,124,32,37,235,50,64,187,46,49,28,88,28,144,99,185,133,129,132,22,84,126,209,174,46,101,100,198,114,20,111,11,30,21,9,239,141,126,59,202,195,41,137,41,98,164,158,64,107,154,115,46,51", true);
@@ -305,7 +305,7 @@ public class MenuView : View
         {
             // For example, 3600 seconds since the last free casino leaves 7200, shown as 2 hours,
             // 0 minutes, 0 seconds.
-            timeLeft = 10800 - (DateTimeHelper.GetTimeNow() - SingletonMono<DataManager>.Instance.saveData.lastFreeCasino).TotalSeconds;
+            timeLeft = GameConfig.CASINO_TIME_COOLDOWN - (DateTimeHelper.GetTimeNow() - SingletonMono<DataManager>.Instance.saveData.lastFreeCasino).TotalSeconds;
 
             // The cast truncates toward zero, so a value between -1 and 0 shows as zero.
             LBL_CASINO_TIME.text = TimeDisplay((int)timeLeft);
