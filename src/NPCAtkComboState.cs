@@ -119,7 +119,7 @@ public class NPCAtkComboState : BasicState
     public override void ExitState()
     {
         // KI is restored only when this attack landed on the opponent and KI is still below maxKI.
-        if (_isHitOP && (float)_parent.KI < _parent.currentPowerData.maxKI)
+        if (_isHitOP && _parent.KI < _parent.currentPowerData.maxKI)
         {
             //#khi danh trung se hoi nang luong
             _parent.RecoveryKI();

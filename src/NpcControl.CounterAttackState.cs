@@ -101,12 +101,12 @@ public class NpcCounterState : NpcBaseState {
     }
 
     void AddPrefabs() {
-        int num = stateData.particleFx.Length;
-        for (int i = 0; i < num; i++) {
+        int max = stateData.particleFx.Length;
+        for (int i = 0; i < max; i++) {
             _parent.effectSpam.AddNewPrefab(stateData.particleFx[i].prefab, 1, 5);
         }
-        num = stateData.projectile.Length;
-        for (int i = 0; i < num; i++) {
+        max = stateData.projectile.Length;
+        for (int i = 0; i < max; i++) {
             _parent.effectSpam.AddNewPrefab(stateData.projectile[i].prefab, 1, 5);
         }
     }

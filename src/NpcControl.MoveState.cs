@@ -25,8 +25,8 @@ public class NpcMoveState : NpcBaseState {
     }
 
     public override void ExcuseState() {
-        // Lerp with Time.deltaTime * smoothedMovementFactor. With a factor of 10 and a 0.016 s
-        // frame, the velocity closes 16% of the gap to its target per frame.
+        // Lerp with Time.deltaTime * smoothedMovementFactor. With a factor of 20 and a 0.016 s
+        // frame, the velocity closes 32% of the gap to its target per frame.
         _velocity.x = Mathf.Lerp(_velocity.x, moveDirection.x * moveSpeed.x, Time.deltaTime * smoothedMovementFactor);
         Vector3 opDirection = _parent.GetOpDirection();
         if (opDirection.y < 0f && moveDirection.y < 0f) {

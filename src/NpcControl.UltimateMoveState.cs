@@ -35,12 +35,12 @@ public class NpcUltimateState : NpcBaseState {
     }
 
     void AddPrefabs() {
-        int num = stateData.prepareFx.Length;
-        for (int i = 0; i < num; i++) {
+        int max = stateData.prepareFx.Length;
+        for (int i = 0; i < max; i++) {
             _parent.effectSpam.AddNewPrefab(stateData.prepareFx[i].prefab, 1, 5);
         }
-        num = stateData.auraFx.Length;
-        for (int i = 0; i < num; i++) {
+        max = stateData.auraFx.Length;
+        for (int i = 0; i < max; i++) {
             _parent.effectSpam.AddNewPrefab(stateData.auraFx[i].prefab, 1, 5);
         }
         _parent.effectSpam.AddNewPrefab(stateData.projectile.prefab, 1, 1);

@@ -68,8 +68,8 @@ public class PlayerAtkComboState :BasicState
 		// The forward lunge stops as soon as a hit lands or is blocked, or once moveTime has
 		// passed.
 		if (!_isHitOP && !_isHitBlock && _runStateTime < stateData.moveTime) {
-			Vector2 moveX = _atkDirection *_atkSpeed * Time.deltaTime;
-			_parent.moveHandler.moveATK(moveX);
+			Vector2 moveValue = _atkDirection *_atkSpeed * Time.deltaTime;
+			_parent.moveHandler.moveATK(moveValue);
 			if(_atkSpeed>0)
 			{
 				// Speed falls linearly by friction per second, e.g. spdMax 600 with friction 2000
@@ -122,7 +122,7 @@ public class PlayerAtkComboState :BasicState
 	public override void ExitState ()
 	{
 		// A landed hit refills ki on leaving, unless ki is already at maxKI.
-		if (_isHitOP && ((float)_parent.KI)<_parent.currentPowerData.maxKI) {
+		if (_isHitOP && _parent.KI<_parent.currentPowerData.maxKI) {
 			_parent.RecoveryKI();
 		}
 		_parent.ghostEffect.StopGhostFx();

@@ -20,7 +20,7 @@ public class PlayerChargeEnergyState : BasicState
 	public override void EnterState ()
 	{
         isMaxKi = false;
-        if (((float)_parent.KI) >= _parent.currentPowerData.maxKI)
+        if (_parent.KI >= _parent.currentPowerData.maxKI)
         {
             if (_parent.isMaxPowerLevel)
             {
@@ -62,7 +62,7 @@ public class PlayerChargeEnergyState : BasicState
                 }
                 waitTime -= Time.deltaTime;
             }
-            else if (((float)_parent.KI) < _parent.currentPowerData.maxKI)
+            else if (_parent.KI < _parent.currentPowerData.maxKI)
             {
                 // Ki rises by recoverySpd per second, e.g. 40 per second fills 100 ki in 2.5 s.
                 _parent.KI += (Time.deltaTime * _parent.currentPowerData.chargeEnergyData.recoverySpd);

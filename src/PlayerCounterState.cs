@@ -58,9 +58,9 @@ public class PlayerCounterState : BasicState
 	public override void ExcuseState ()
 	{
 		if (counterActive) {
-            int num = stateData.projectile.Length;
+            int max = stateData.projectile.Length;
 
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < max; i++)
             {
                 // Entries must be in ascending timeCreate order. Otherwise one entry can be
                 // skipped and another spawned twice, because only the counter, not each entry, is
@@ -71,9 +71,9 @@ public class PlayerCounterState : BasicState
                     spawnProjectileIndex++;
                 }
             }
-            num = stateData.particleFx.Length;
+            max = stateData.particleFx.Length;
 
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < max; i++)
             {
                 if (stateData.particleFx[i].timeCreate < _runStateTime && spawnFXIndex <= i)
                 {
@@ -85,8 +85,8 @@ public class PlayerCounterState : BasicState
         }
         else if(_runStateTime < stateData.moveTime)
         {
-            Vector2 moveX = _counterDirection * _counterSpeed * Time.deltaTime;
-            _parent.moveHandler.moveATK(moveX);
+            Vector2 moveValue = _counterDirection * _counterSpeed * Time.deltaTime;
+            _parent.moveHandler.moveATK(moveValue);
             // Friction is a multiplier applied each frame, not per second: 0.9 leaves about 0.2%
             // of the speed after 60 frames.
             _counterSpeed *= stateData.friction;
@@ -132,13 +132,13 @@ public class PlayerCounterState : BasicState
 	}
 	void AddPrefabs()
 	{
-		int num = stateData.particleFx.Length;
-		for (int i =0;i<num;i++)
+		int max = stateData.particleFx.Length;
+		for (int i =0;i<max;i++)
 		{
 			_parent.effectSpam.AddNewPrefab(stateData.particleFx[i].prefab,1,5);
 		}
-		num = stateData.projectile.Length;
-		for (int i =0;i<num;i++)
+		max = stateData.projectile.Length;
+		for (int i =0;i<max;i++)
 		{
 			_parent.effectSpam.AddNewPrefab(stateData.projectile[i].prefab,1,5);
 		}

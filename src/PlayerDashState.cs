@@ -30,7 +30,7 @@ public class PlayerDashState : BasicState
     public override bool CanEnterState()
     {
         // The chained re-dash below checks this as well before subtracting kiCost.
-        if (_parent._oppenent.canBeDashAtk && ((float)_parent.KI) >= stateData.kiCost) return true;
+        if (_parent._oppenent.canBeDashAtk && _parent.KI >= stateData.kiCost) return true;
         return false;
     }
     public override void CheckNextState()

@@ -77,8 +77,7 @@ public class PlayerNormalMoveState : BasicState
 
 	public override void EnterState()
 	{
-		PlayerControl fighter = this._parent;
-		fighter.KI -= this.stateData.kiCost;
+		this._parent.KI -= this.stateData.kiCost;
 		this._parent.ForceFacingEnemy();
 		this._parent.audioHandle.PlaySound(SoundIndex.NORMAL_SKILL);
 		if (this.isLeftHand)

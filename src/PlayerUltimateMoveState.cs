@@ -88,8 +88,8 @@ public class PlayerUltimateMoveState : BasicState
 		{
 			this._parent.canBeDashAtk = false;
 		}
-		int num = this.stateData.prepareFx.Length;
-		for (int i = 0; i < num; i++)
+		int max = this.stateData.prepareFx.Length;
+		for (int i = 0; i < max; i++)
 		{
 			// Entries must be ordered by timeCreate. The counter lets index i spawn only after
 			// every earlier index has spawned, so an out-of-order entry never spawns.
@@ -99,8 +99,8 @@ public class PlayerUltimateMoveState : BasicState
 				this.spawnPrepareFxIndex++;
 			}
 		}
-		num = this.stateData.auraFx.Length;
-		for (int i = 0; i < num; i++)
+		max = this.stateData.auraFx.Length;
+		for (int i = 0; i < max; i++)
 		{
 			if (this.stateData.auraFx[i].timeCreate < this._runStateTime && this.spawnAuraFxIndex <= i)
 			{
@@ -152,8 +152,7 @@ public class PlayerUltimateMoveState : BasicState
 	public override void EnterState()
 	{
 		this._parent.ForceFacingEnemy();
-		PlayerControl fighter = this._parent;
-		fighter.KI -= this.stateData.kiCost;
+		this._parent.KI -= this.stateData.kiCost;
 		this._parent.audioHandle.PlaySound(SoundIndex.FINAL_SKILL_CHARGE);
 		this._parent.animator.Play(AnimationIndex.ULTIMATE_SKILL);
 		this.atkDirection = this._parent.GetOpDirection();
@@ -166,13 +165,13 @@ public class PlayerUltimateMoveState : BasicState
 
 	private void AddPrefabs()
 	{
-		int num = this.stateData.prepareFx.Length;
-		for (int i = 0; i < num; i++)
+		int max = this.stateData.prepareFx.Length;
+		for (int i = 0; i < max; i++)
 		{
 			this._parent.effectSpam.AddNewPrefab(this.stateData.prepareFx[i].prefab, 1, 5);
 		}
-		num = this.stateData.auraFx.Length;
-		for (int i = 0; i < num; i++)
+		max = this.stateData.auraFx.Length;
+		for (int i = 0; i < max; i++)
 		{
 			this._parent.effectSpam.AddNewPrefab(this.stateData.auraFx[i].prefab, 1, 5);
 		}

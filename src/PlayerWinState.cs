@@ -23,7 +23,7 @@ public class PlayerWinState : BasicState
 	public override void EnterState()
 	{
 		SingletonMono<GameManager>.Instance.isWin = true;
-		SingletonMono<GameManager>.Instance.currentHP = (int)this._parent.HP;
+		SingletonMono<GameManager>.Instance.currentHP = this._parent.HP;
 		this._parent.StopFacingEnemy();
 		if (this._parent.moveHandler.isGrounded)
 		{
