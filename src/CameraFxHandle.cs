@@ -15,7 +15,7 @@ public class CameraFxHandle : SingletonMono<CameraFxHandle>
     private Vector3 _nextCameraTargetPos;
     private float _targetCameraSize;
     private bool _isP1DeadFirst = false;
-    private bool _isShowP2 = false;
+    private bool _isP2DeadFirst = false;
 
     public CameraFxHandle()
 	{
@@ -36,14 +36,14 @@ public class CameraFxHandle : SingletonMono<CameraFxHandle>
         _rightBound = _upBound * Screen.height / Screen.width;
         _PointP1 = p1_;
         _PointP2 = p2_;
-        _isShowP2 = false;
+        _isP2DeadFirst = false;
         _isP1DeadFirst = false;
         // Update does nothing until this runs, because the targets and the map are set only here.
         _followTarget = true;
     }
     public void ResetShow()
     {
-        _isShowP2 = false;
+        _isP2DeadFirst = false;
         _isP1DeadFirst = false;
     }
     private void Begin()
@@ -53,7 +53,7 @@ public class CameraFxHandle : SingletonMono<CameraFxHandle>
 
         // Collapsing one point onto the other centres the camera on one player and keeps the zoom
         // at 130.
-        if (_isShowP2)
+        if (_isP2DeadFirst)
         {
             posB = posA;
         }
@@ -151,7 +151,7 @@ public class CameraFxHandle : SingletonMono<CameraFxHandle>
     }
     public void ShowP1()
     {
-        _isShowP2 = true;
+        _isP2DeadFirst = true;
         _isP1DeadFirst = false;
     }
     public void ShakeNormal()
@@ -160,7 +160,7 @@ public class CameraFxHandle : SingletonMono<CameraFxHandle>
     }
     public void ShowP2()
     {
-        _isShowP2 = false;
+        _isP2DeadFirst = false;
         _isP1DeadFirst = true;
     }
 }

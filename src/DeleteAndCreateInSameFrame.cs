@@ -9,12 +9,12 @@ public class DeleteAndCreateInSameFrame : MonoBehaviour {
 		while (true) {
 			// Each cycle creates a pool, waits 2 seconds, destroys it by name and recreates it in
 			// the same frame, then waits 2 seconds and destroys all.
-			SpawnPool pool = (SpawnPool)Instantiate(poolPrefab);
+			SpawnPool pool = Instantiate(poolPrefab);
 
 			yield return new WaitForSeconds(2);
 			
 			PoolManager.Pools.Destroy(pool.poolName);
-			pool = (SpawnPool)Instantiate(poolPrefab);
+			pool = Instantiate(poolPrefab);
 			yield return new WaitForSeconds(2);
 			PoolManager.Pools.DestroyAll();
 		}

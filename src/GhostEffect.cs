@@ -60,33 +60,33 @@ public class GhostEffect : MonoBehaviour
 			{
 				ghostSpawnTimer--;
 			}
-			float num = ghostFade;
+			float alpha = ghostFade;
 			// Even alpha steps. For example, a fade of 0.6 over 3 ghosts gives 0.4 for the newest,
 			// 0.2 for the middle one and 0 for the oldest. With no ghosts the loop does not run.
-			float num2 = ghostFade / (float)ghostParts.Count;
-			for (int num3 = ghostParts.Count - 1; num3 >= 0; num3--)
+			float alphaStep = ghostFade / ghostParts.Count;
+			for (int i = ghostParts.Count - 1; i >= 0; i--)
 			{
-				num -= num2;
-				ghostColor.a = num;
-				ghostParts[num3].color = ghostColor;
+				alpha -= alphaStep;
+				ghostColor.a = alpha;
+				ghostParts[i].color = ghostColor;
 			}
 		}
 	}
 
 	private void MakeGhost()
 	{
-		Transform transform = pool.Spawn(ghostPrefabs);
-		transform.position = spriteRenderer.transform.position;
+		Transform ghost = pool.Spawn(ghostPrefabs);
+		ghost.position = spriteRenderer.transform.position;
 		// Combines the root scale with the renderer's own scale, so the ghost matches the drawn
 		// size.
-		transform.localScale = Vector3.Scale(base.transform.localScale, spriteRenderer.transform.localScale);
-		transform.rotation = spriteRenderer.transform.rotation;
-		SpriteRenderer component = transform.GetComponent<SpriteRenderer>();
-		component.sprite = spriteRenderer.sprite;
-		component.sortingOrder = spriteRenderer.sortingOrder;
-		ghostParts.Add(component);
+		ghost.localScale = Vector3.Scale(transform.localScale, spriteRenderer.transform.localScale);
+		ghost.rotation = spriteRenderer.transform.rotation;
+		SpriteRenderer ghostRenderer = ghost.GetComponent<SpriteRenderer>();
+		ghostRenderer.sprite = spriteRenderer.sprite;
+		ghostRenderer.sortingOrder = spriteRenderer.sortingOrder;
+		ghostParts.Add(ghostRenderer);
 		// Each ghost lives for ghostDelay frames, which is 15, and then despawns.
-		StartCoroutine(delGhost(component));
+		StartCoroutine(delGhost(ghostRenderer));
 	}
 
 	public void SetSprSortingOrder(int order)
@@ -96,7 +96,7 @@ public class GhostEffect : MonoBehaviour
 
 	private void Start()
 	{
-		Tr = base.transform;
+		Tr = transform;
 		// Looks up the shared pool by name; Spawn and Despawn rely on it being set here.
 		pool = PoolManager.Pools[Obfuscator.DecryptReferenceType.DecryptStringFromBytesReferenceMethod("153,111,106,178,140,234,254,220,158,99,202,135,35,220,198,197,91,43,210,193,146,225,86,162,92,161,75,96,170,41,92,210,172,213,255,78,101,83,136,2,88,131,136,35,6,66,156,81,170,87,59,3,179,69,24,114,16,89,209,252,68,51,201,10,61,171,54,80,153,207,111,131,227,34,231,92,152,73,162,248,214,133,235,234,93,13,103,66,98,213,191,23,62,158,136,23,123,163,174,17,130,123,21,22,190,187,144,198,116,230,128,32,11,30,57,25,52,88,6,17,180,203,90,69,210,181,191,62", true)];
 		ghostFade = ghostColor.a;
@@ -104,10 +104,10 @@ public class GhostEffect : MonoBehaviour
 
 	private IEnumerator delGhost(SpriteRenderer trailPartRenderer)
 	{
-		int num = ghostDelay;
+		int framesLeft = ghostDelay;
 		while (true)
 		{
-			if (num <= 0)
+			if (framesLeft <= 0)
 			{
 				// Removed from the list before despawning, so the fade loop never recolors a
 				// renderer that has gone back to the pool.
@@ -115,7 +115,7 @@ public class GhostEffect : MonoBehaviour
 				pool.Despawn(trailPartRenderer.transform);
 				break;
 			}
-			num--;
+			framesLeft--;
 			yield return null;
 		}
 	}
