@@ -114,13 +114,13 @@ public class NpcControl : BaseCharacter
         ghostEffect = GetComponentInChildren<GhostEffect>();
         animator = GetComponent<Animator>();
         moveHandler = GetComponent<FighterMoveController2D>();
-        facingRoot.Find(ModelDefine.AURA).transform.localScale = new Vector3(0.3f, 0.3f, 1f);
+        facingRoot.Find(ModelDefine.AURA).transform.localScale = new Vector3(GameConfig.RESKIN_CONFIG_SPRITE_SCALE, GameConfig.RESKIN_CONFIG_SPRITE_SCALE, 1f);
 
         // flip x body
         Vector3 bodyScaleOld = facingRoot.localScale;
         // Keeps the sign of the x and y scale and sets each size to 2, so a mirrored body stays
         // mirrored. For example, (-0.5, 1, 1) becomes (-2, 2, 1).
-        facingRoot.localScale = new Vector3(bodyScaleOld.x / Mathf.Abs(bodyScaleOld.x) * 2f, bodyScaleOld.y / Mathf.Abs(bodyScaleOld.y) * 2f, bodyScaleOld.z);
+        facingRoot.localScale = new Vector3(bodyScaleOld.x / Mathf.Abs(bodyScaleOld.x) * GameConfig.RESKIN_CONFIG_BODY_SCALE, bodyScaleOld.y / Mathf.Abs(bodyScaleOld.y) * GameConfig.RESKIN_CONFIG_BODY_SCALE, bodyScaleOld.z);
     }
     /// <summary>
     /// Hit by normal
