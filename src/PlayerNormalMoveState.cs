@@ -31,17 +31,17 @@ public class PlayerNormalMoveState : BasicState
 
 	private void SpawnProjectile()
 	{
-		UnityEngine.Transform transform = this._parent.effectSpam.SpawnPrefab(this.stateData.projectile.prefab);
-		transform.position = this._parent.CalculatorSpawnPosition(this.stateData.projectile.offset);
-		transform.right = this._parent.GetOpDirection();
-		transform.GetComponent<BaseSkill>().StartSkill(this._parent);
+		UnityEngine.Transform effect = this._parent.effectSpam.SpawnPrefab(this.stateData.projectile.prefab);
+		effect.position = this._parent.CalculatorSpawnPosition(this.stateData.projectile.offset);
+		effect.right = this._parent.GetOpDirection();
+		effect.GetComponent<BaseSkill>().StartSkill(this._parent);
 	}
 
 	private void SpawnParticleFX()
 	{
-		UnityEngine.Transform transform = this._parent.effectSpam.SpawnPrefab(this.stateData.particleFx.prefab);
-		transform.position = this._parent.CalculatorSpawnPosition(this.stateData.particleFx.offset);
-		transform.right = this._parent.GetOpDirection();
+		UnityEngine.Transform effect = this._parent.effectSpam.SpawnPrefab(this.stateData.particleFx.prefab);
+		effect.position = this._parent.CalculatorSpawnPosition(this.stateData.particleFx.offset);
+		effect.right = this._parent.GetOpDirection();
 	}
 
 	public override void ExcuseState()

@@ -52,16 +52,16 @@ public class PlayerUltimateMoveState : BasicState
 	private void SpawnProjectile()
 	{
 		this._parent.audioHandle.PlaySound(SoundIndex.FINAL_SKILL_LAUNCH);
-		UnityEngine.Transform transform = this._parent.effectSpam.SpawnPrefab(this.stateData.projectile.prefab);
-		transform.position = this._parent.CalculatorSpawnPosition(this.stateData.projectile.offset);
-		transform.right = this.atkDirection;
-		this.superSkill = transform.GetComponent<BaseSkill>();
+		UnityEngine.Transform effect = this._parent.effectSpam.SpawnPrefab(this.stateData.projectile.prefab);
+		effect.position = this._parent.CalculatorSpawnPosition(this.stateData.projectile.offset);
+		effect.right = this.atkDirection;
+		this.superSkill = effect.GetComponent<BaseSkill>();
 		this.superSkill.StartSkill(this._parent);
 		if (!this.stateData.projectile.isAutoDestroy)
 		{
 			// A projectile that does not destroy itself is tracked with the auras, so ExitState
 			// despawns it.
-			this.auraFxSpawn.Add(transform);
+			this.auraFxSpawn.Add(effect);
 		}
 		// Prepare effects end when the projectile launches. Only the non-auto-destroying ones were
 		// tracked, so only those are despawned here.
@@ -204,23 +204,23 @@ public class PlayerUltimateMoveState : BasicState
 
 	private void SpawnAuraEffect(int _index)
 	{
-		UnityEngine.Transform transform = this._parent.effectSpam.SpawnPrefab(this.stateData.auraFx[_index].prefab);
-		transform.position = this._parent.CalculatorSpawnPosition(this.stateData.auraFx[_index].offset);
-		transform.right = this.atkDirection;
+		UnityEngine.Transform effect = this._parent.effectSpam.SpawnPrefab(this.stateData.auraFx[_index].prefab);
+		effect.position = this._parent.CalculatorSpawnPosition(this.stateData.auraFx[_index].offset);
+		effect.right = this.atkDirection;
 		if (!this.stateData.auraFx[_index].isAutoDestroy)
 		{
-			this.auraFxSpawn.Add(transform);
+			this.auraFxSpawn.Add(effect);
 		}
 	}
 
 	private void SpawnPrepareEffect(int _index)
 	{
-		UnityEngine.Transform transform = this._parent.effectSpam.SpawnPrefab(this.stateData.prepareFx[_index].prefab);
-		transform.position = this._parent.CalculatorSpawnPosition(this.stateData.prepareFx[_index].offset);
-		transform.right = this.atkDirection;
+		UnityEngine.Transform effect = this._parent.effectSpam.SpawnPrefab(this.stateData.prepareFx[_index].prefab);
+		effect.position = this._parent.CalculatorSpawnPosition(this.stateData.prepareFx[_index].offset);
+		effect.right = this.atkDirection;
 		if (!this.stateData.prepareFx[_index].isAutoDestroy)
 		{
-			this.prepareFxSpawn.Add(transform);
+			this.prepareFxSpawn.Add(effect);
 		}
 	}
 }
